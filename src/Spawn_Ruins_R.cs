@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using XInputDotNetPure;
 
 /// <summary>
 /// Pooled ruin piece for rightward runs: on wake it shows one of its child platforms, and it

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using XInputDotNetPure;
 
 /// <summary>
 /// Background segment that chains the level: each one spawns the next ahead of the player, and a
@@ -229,7 +228,7 @@ public class Spawn_Wall : MonoBehaviour
         BG.SetActive(true);
         // Level progress counts segments only outside boss fights.
         if (!Level_Manager.BossBattle)
-            Level_Manager.Level_Progress = Level_Manager.Level_Progress + 1;
+            Level_Manager.Level_Progress = (ushort)(Level_Manager.Level_Progress + 1);
     }
 
     /// <summary>
