@@ -259,7 +259,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogException(Exception e) => Console.WriteLine(e);
+        /// <summary>The exception and the script frames of its stack, as the console shows it.</summary>
+        public static void LogException(Exception e)
+            => Console.WriteLine(string.Join("\n", e.ToString().Split('\n').Where(l => !l.Contains(" System.") && !l.Contains("InvokeStub_"))));
     }
 
     public static class Screen
