@@ -28,10 +28,10 @@ namespace UnityEngine
     public class AnimatorController : RuntimeAnimatorController
     {
         public readonly List<AnimatorState> states = new List<AnimatorState>();
-        /// <summary>From a state (null: any state) to another when a parameter meets its condition:
-        /// a trigger is set ('t'), or the value is equal ('='), greater ('&gt;') or less ('&lt;').</summary>
-        public readonly List<(string from, string to, string parameter, char op, object value)> transitions
-            = new List<(string, string, string, char, object)>();
+        /// <summary>From a state (null: any state) to another when every condition holds: a trigger is
+        /// set ('t'), or a parameter is equal ('='), greater ('&gt;') or less ('&lt;') than a value.</summary>
+        public readonly List<(string from, string to, (string parameter, char op, object value)[] conditions)> transitions
+            = new List<(string, string, (string, char, object)[])>();
         public string defaultState;
 
         /// <summary>Adds a state; the first one added is the default.</summary>
@@ -43,15 +43,11 @@ namespace UnityEngine
             return s;
         }
 
-        public AnimatorController Trigger(string from, string to, string trigger)
-        {
-            transitions.Add((from, to, trigger, 't', true));
-            return this;
-        }
+        public AnimatorController Trigger(string from, string to, string trigger) => When(from, to, (trigger, 't', true));
 
-        public AnimatorController When(string from, string to, string parameter, char op, object value)
+        public AnimatorController When(string from, string to, params (string parameter, char op, object value)[] conditions)
         {
-            transitions.Add((from, to, parameter, op, value));
+            transitions.Add((from, to, conditions));
             return this;
         }
     }
@@ -148,8 +144,8 @@ namespace UnityEngine
             foreach (var t in Controller.transitions)
             {
                 if (t.from != null && t.from != current.name || t.to == current.name) continue;
-                if (!parameters.TryGetValue(t.parameter, out var v) || !Meets(v, t.op, t.value)) continue;
-                if (t.op == 't') parameters.Remove(t.parameter);
+                if (!t.conditions.All(c => parameters.TryGetValue(c.parameter, out var v) && Meets(v, c.op, c.value))) continue;
+                foreach (var c in t.conditions) if (c.op == 't') parameters.Remove(c.parameter);
                 Enter(Find(t.to));
                 break;
             }

@@ -17,7 +17,7 @@ public static partial class Scene0
     public static void Build()
     {
         Settings();
-        new GameObject("Level_Manager").AddComponent<Level_Manager>().Level_HowMuch = 14;
+        new GameObject("Level_Manager").AddComponent<Level_Manager>().Level_HowMuch = 10;
         var player = Player();
         var cloak = Make("Cloak");
         Look(cloak);
@@ -126,7 +126,7 @@ public static partial class Scene0
         c.State("Rote_Hurt", 0.4f).Event(0, "Hurt").Behaviour(new PlayerSM_Hurt());
         c.State("Rest").Behaviour(new PlayerSM_Rest());
         c.State("StandUp", 0.5f).Behaviour(new PlayerSM_StandUp());
-        c.Trigger(null, "Hurt", "Hurt").When("Idle", "Jump", "IS_LAND", '=', false).When("Jump", "Idle", "IS_LAND", '=', true);
+        c.Trigger(null, "Hurt", "Hurt").When("Idle", "Jump", ("IS_LAND", '=', false)).When("Jump", "Idle", ("IS_LAND", '=', true));
         Anime(p, c);
 
         var control = p.AddComponent<Player_Control>();
@@ -140,7 +140,7 @@ public static partial class Scene0
         control.Jump_AddCount_Max = 5;
         control.Ground_Checker = new[] { Make("Ground_Checker_1", p, -0.25f, -0.45f).transform, Make("Ground_Checker_2", p, 0.25f, -0.55f).transform };
         var muteki = p.AddComponent<Player_Muteki>();
-        muteki.Flash_CD_Full = 0.05f;
+        muteki.Flash_CD_Full = 0.1f;
         muteki.Muteki_CD_Full = 20;
         muteki.Muteki_PlusTimes = 20;
         muteki.Count_CD_Full = 0.4f;
@@ -203,7 +203,7 @@ public static partial class Scene0
         lights.State("Idle");
         lights.State("ScreenLight", 0.3f);
         lights.State("HurtLight", 0.3f);
-        lights.State("Light_End", 1.5f).Event(1.5f, "Reeee");
+        lights.State("Light_End", 1f).Event(1f, "Reeee");
         ui.ScreenLight = Anime(light, lights);
     }
 
