@@ -41,7 +41,7 @@ public class Enermy_RotatingMyself : MonoBehaviour {
 		My_Transform = transform;
 
 		RIGID = GetComponent<Rigidbody2D>();
-		Pool = GameObject.Find("SwimmingPool_Enermy_AttackBoom").GetComponent<ObjectPool>();
+		Pool = GameObject.Find("SwimmingPool_Enermy_RotatingMyself").GetComponent<ObjectPool>();
 
 		Draw();
 	}

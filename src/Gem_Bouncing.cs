@@ -108,7 +108,7 @@ public class Gem_Bouncing : MonoBehaviour {
 				if(Prev_V.y < -8){
 					Prev_V.y = 8;
 				}
-				if(Prev_V.y > -3){
+				else if(Prev_V.y > -3){
 					Prev_V.y = 3;
 				} else {
 					Prev_V.y *= -0.9f;

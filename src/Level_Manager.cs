@@ -32,8 +32,8 @@ public class Level_Manager : MonoBehaviour {
         Level_Direction = 0;
         Level_Progress_ARY = 1;
 
-        // Clears only slots 0 to 6 of the eight, so slot 7 keeps its old value.
-        for (int i = 0; i < 7; i++)
+        // Clears all eight sold-item slots.
+        for (int i = 0; i < 8; i++)
         {
             Selled_Item[i] = false;
         }

@@ -127,9 +127,9 @@ public class UI_Manager : MonoBehaviour
 
         GemKoRe.text = string.Empty;
 
-        // Counts digits past the first to pad to four with zeros, e.g. 7 becomes 0007; exact
-        // powers of ten such as 100 get one zero too many.
-        for (; Temp_Float * 0.1f > 1; Temp_Float *= 0.1f)
+        // Counts digits past the first to pad to four with zeros, e.g. 7 becomes 0007 and 100
+        // becomes 0100.
+        for (; Temp_Float * 0.1f >= 1; Temp_Float *= 0.1f)
         {
             Temp_Int = Temp_Int + 1;
         }
