@@ -109,13 +109,16 @@ public static partial class Scene0
 
     static void Shop(Event_System e, GameObject shop)
     {
+        // The stand faces left, the fire right: any spot the player faces sees Jump while the player
+        // stands in any spot's trigger (Player_Control.Event_Trigger is shared).
+        e.transform.localScale = new Vector3(-1, 1, 1);
         e.Buroka_Shop = Look(Make("Buroka_Shop", e.gameObject));
         e.Buroka_Shop.enabled = false;
         var c = new AnimatorController();
         c.State("Idle").Behaviour(new PlayerSM_ShopIdle());
         for (int i = 0; i < 4; i++)
         {
-            c.State("Select_" + i);
+            c.State("Select_" + i).Behaviour(new PlayerSM_Rest()); // the open shop holds control: Left/Right only move the cursor
             for (int j = 0; j < 4; j++) if (i != j) c.When("Select_" + i, "Select_" + j, ("Which", '=', j));
         }
         e.Shop_ANIME = Anime(shop, c);
