@@ -1,24 +1,25 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 15-17 through scene 0: a shelter from a platform segment's prefab, placed clear of
-/// the shaft, the player moved to its entrance door.</summary>
+/// <summary>Jobs 15-17 through scene 0: shelters from a platform segment's prefab, placed clear of the
+/// shaft, the player moved to one's entrance door.</summary>
 public class ShelterJobTests
 {
     GameObject player, shelter;
 
-    /// <summary>Scene 0 started, a shelter placed and the player moved to its entrance door: the door
-    /// takes the player in.</summary>
+    /// <summary>Scene 0 started, two shelters placed and the player moved to one's entrance door: the
+    /// door takes the player in. The other shelter's fire and stand must not act.</summary>
     void Enter()
     {
         player = Game.Start();
         var prefab = GameObject.Find("SwimmingPool_Platform").GetComponent<ObjectPool>().Object.GetComponent<Spawn_Platform>().Shelter_Dachi[0];
+        Object.Instantiate(prefab, new Vector3(-60, 0), Quaternion.identity); // another shelter, as a turn's and a segment's can be
         shelter = Object.Instantiate(prefab, new Vector3(-30, 0), Quaternion.identity);
         player.transform.position = Part("Entrance").position;
         Game.Run(2);
     }
 
-    Transform Part(string name) => shelter.transform.FindChild(name);
+    Transform Part(string name) => shelter.transform.FindChild(name) ?? shelter.transform.FindChild("Inside").FindChild(name);
     AudioSource Music => GameObject.Find("Main_Camera").GetComponent<AudioSource>();
     string State => player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).name;
 
@@ -27,14 +28,14 @@ public class ShelterJobTests
     {
         Enter();
         Assert.Equal(Part("Spawn_Inside").position.x, player.transform.position.x, 2);
-        Assert.True(Part("Shelter_Camera").gameObject.activeSelf);
+        Assert.True(Part("Shelter_Camera").gameObject.activeInHierarchy);
         Assert.False(Object.FindObjectOfType<Camera_Follow>().enabled);
         Assert.False(Music.isPlaying);
         Assert.True(shelter.GetComponent<AudioSource>().isPlaying);
 
         Game.Press("Right", 120); // across the room to the exit door
         Assert.InRange(player.transform.position.x - Part("Spawn_Outside").position.x, 0, 2);
-        Assert.False(Part("Shelter_Camera").gameObject.activeSelf);
+        Assert.False(Part("Shelter_Camera").gameObject.activeInHierarchy);
         Assert.True(Object.FindObjectOfType<Camera_Follow>().enabled);
         Assert.True(Music.isPlaying);
         Assert.False(Player_Control.MaKaSeTe);

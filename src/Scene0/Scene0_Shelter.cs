@@ -18,19 +18,20 @@ public static partial class Scene0
     {
         var s = Make("Shelter", null, 1000, 1000);
         var music = Sound(s, "Shelter_Theme", 30);
-        var cam = Make("Shelter_Camera", s, Room.x, Room.y);
+        // What the doors switch on and off: the camera, the fire and the stand, so only the room the
+        // player is in acts on Jump (Player_Control.Event_Trigger is one flag for every Event_System).
+        var inside = Make("Inside", s, Room.x, Room.y);
+        var cam = Make("Shelter_Camera", inside);
         var shelterCamera = cam.AddComponent<Shelter_Camera>();
-        shelterCamera.LimitY = Room.y;
-        shelterCamera.LimitX_1 = Room.x - 3;
-        shelterCamera.LimitX_2 = Room.x + 3;
+        shelterCamera.LimitX_1 = -3;
+        shelterCamera.LimitX_2 = 3;
         shelterCamera.ChangeRot = true;
         shelterCamera.Story = Make("Story", cam).transform;
         shelterCamera.Shop = Make("Shop", cam).transform;
-        cam.SetActive(false);
 
-        var enter = Door(s, "Entrance", 0, 0, 2, 1.5f, cam, true);
+        var enter = Door(s, "Entrance", 0, 0, 2, 1.5f, inside, true);
         enter.Spawn = Make("Spawn_Inside", s, Room.x - 5, Room.y - 1).transform;
-        var exit = Door(s, "Exit", Room.x + 6, Room.y - 1, 1, 2, cam, false);
+        var exit = Door(s, "Exit", Room.x + 6, Room.y - 1, 1, 2, inside, false);
         exit.Spawn = Make("Spawn_Outside", s, 2.5f, 0).transform;
 
         Solid(s, "Floor", Room.x, Room.y - 2, 14, 1);
@@ -40,28 +41,29 @@ public static partial class Scene0
         Box(zone, 13, 6, true);
         zone.AddComponent<Trigger4Player>().My_AS = music;
 
-        Fire(Event(s, "Fire", Room.x - 2), shelterCamera.Story.gameObject);
-        Shop(Event(s, "Shop", Room.x + 3), shelterCamera.Shop.gameObject);
+        Fire(Event(inside, "Fire", -2), shelterCamera.Story.gameObject);
+        Shop(Event(inside, "Shop", 3), shelterCamera.Shop.gameObject);
+        inside.SetActive(false);
         return s;
     }
 
-    static Level_EnterShelter Door(GameObject shelter, string name, float x, float y, float w, float h, GameObject cam, bool enter)
+    static Level_EnterShelter Door(GameObject shelter, string name, float x, float y, float w, float h, GameObject inside, bool enter)
     {
         var door = Make(name, shelter, x, y);
         Box(door, w, h, true);
         Look(door);
         var shelterDoor = door.AddComponent<Level_EnterShelter>();
         shelterDoor.Enter_or_Exit = enter;
-        shelterDoor.Shelter_Camera = cam;
+        shelterDoor.Shelter_Camera = inside;
         shelterDoor.My_AS = Sound(door, "Door");
         return shelterDoor;
     }
 
     /// <summary>An Event_System spot facing right: its trigger, prompt, colliders and the walls that
     /// hold the player still.</summary>
-    static Event_System Event(GameObject shelter, string name, float x)
+    static Event_System Event(GameObject inside, string name, float x)
     {
-        var spot = Make(name, shelter, x, Room.y - 1);
+        var spot = Make(name, inside, x, -1);
         Box(spot, 1.5f, 1, true);
         Look(spot).enabled = false;
         var e = spot.AddComponent<Event_System>();
@@ -109,8 +111,8 @@ public static partial class Scene0
 
     static void Shop(Event_System e, GameObject shop)
     {
-        // The stand faces left, the fire right: any spot the player faces sees Jump while the player
-        // stands in any spot's trigger (Player_Control.Event_Trigger is shared).
+        // The stand faces left, the fire right: each spot that the player faces sees Jump while the
+        // player stands in either spot's trigger.
         e.transform.localScale = new Vector3(-1, 1, 1);
         e.Buroka_Shop = Look(Make("Buroka_Shop", e.gameObject));
         e.Buroka_Shop.enabled = false;
