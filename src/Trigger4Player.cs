@@ -49,7 +49,7 @@ public class Trigger4Player : MonoBehaviour
             if (My_AS != null)
             {
                 AS.Play();
-                My_AS.Play();
+                My_AS.Pause();
             }
             Player_Control.MaKaSeTe = false;
         }

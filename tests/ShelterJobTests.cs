@@ -38,6 +38,7 @@ public class ShelterJobTests
         Assert.False(Part("Shelter_Camera").gameObject.activeInHierarchy);
         Assert.True(Object.FindObjectOfType<Camera_Follow>().enabled);
         Assert.True(Music.isPlaying);
+        Assert.False(shelter.GetComponent<AudioSource>().isPlaying);
         Assert.False(Player_Control.MaKaSeTe);
     }
 
