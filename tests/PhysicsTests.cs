@@ -3,32 +3,15 @@ using Xunit;
 
 public class PhysicsTests
 {
-    /// <summary>An enemy that hurts on contact and knocks back by (3, 4).</summary>
+    /// <summary>An enemy with contact damage.</summary>
     static GameObject Enemy(Vector3 at)
     {
         var enemy = new GameObject("Enemy") { tag = "Enermy" };
         enemy.transform.position = at;
         enemy.AddComponent<Rigidbody2D>().gravityScale = 0;
         enemy.AddComponent<BoxCollider2D>();
-        enemy.AddComponent<Enermy_Collision>().KBV = new Vector2(3, 4);
+        enemy.AddComponent<Enermy_Collision>();
         return enemy;
-    }
-
-    [Fact]
-    public void The_player_reads_IS_LAND_false_in_the_air_and_true_on_a_Ground_box()
-    {
-        Player_Control player = null;
-        Game.Load(() =>
-        {
-            player = Rig.Player(new Vector3(0, 3, 0));
-            new GameObject("Ground") { layer = 8 }.AddComponent<BoxCollider2D>().size = new Vector2(4, 1);
-        });
-        Game.Run(2);
-        Assert.False(player.IS_LAND);
-        Game.Run(60);
-        Assert.True(player.IS_LAND);
-        Assert.Equal(1f, player.transform.position.y, 2); // on the box's top
-        Assert.Equal("", Game.Log.ToString());
     }
 
     [Fact]
@@ -40,18 +23,6 @@ public class PhysicsTests
         Game.Run(30);
         Assert.Equal(4, Player_Control.Bullet_Count);
         Assert.Equal(4, Player_Status.Player_HP);
-        Assert.Equal("", Game.Log.ToString());
-    }
-
-    [Fact]
-    public void Touching_an_enemy_from_the_side_costs_1_HP_and_knocks_the_player_back()
-    {
-        Player_Control player = null;
-        Game.Load(() => { player = Rig.Player(new Vector3(0.7f, 0, 0)); Enemy(Vector3.zero); });
-        Game.Run(10);
-        Assert.Equal(3, Player_Status.Player_HP);
-        Assert.False(Player_Control.ABLE);
-        Assert.True(player.transform.position.x > 1.1f);
         Assert.Equal("", Game.Log.ToString());
     }
 

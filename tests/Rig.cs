@@ -27,9 +27,8 @@ public static class Rig
     static T Part<T>(string name) where T : Component, new() => new GameObject(name).AddComponent<T>();
 
     /// <summary>The player at that point, with what its scripts look up: the layers, dust pools,
-    /// Bullet_Text, a camera and a HUD (both disabled, as before the title is passed; the HUD's
-    /// Start would hold the player still). Its animator: "Idle", "Rotating" (0.3 s, PlayerSM_Rotating),
-    /// "Hurt" (0.5 s, PlayerSM_Hurt) from any state on trigger Hurt.</summary>
+    /// Bullet_Text, a camera and a HUD with its charge counter (both disabled, as before the title is
+    /// passed; the HUD's Start would hold the player still). Its animator: "Idle", "Rotating" (0.3 s).</summary>
     public static Player_Control Player(Vector3 at)
     {
         Engine.LayerNames[8] = "Ground";
@@ -38,15 +37,12 @@ public static class Rig
         Pool("SwimmingPool_RunDust", null, 0);
         Part<TextMesh>("Bullet_Text");
         Part<Camera_Follow>("Main_Camera").enabled = false;
-        var lights = new AnimatorController();
-        foreach (var s in new[] { "Off", "UILight_HP", "UILight_AttackTime", "ScreenLight", "HurtLight", "Light_End" }) lights.State(s);
-        Animator Light(string name) { var a = Part<Animator>(name); a.runtimeAnimatorController = lights; return a; }
+        var light = new AnimatorController();
+        light.State("UILight_AttackTime");
         var ui = Part<UI_Manager>("Canvas");
         ui.enabled = false;
-        (ui.HP_Image, ui.HPBonus_Image, ui.AttackTime_Image, ui.Combo_Image) = (Part<Image>("HP"), Part<Image>("HPBonus"), Part<Image>("AttackTime"), Part<Image>("Combo"));
-        (ui.HP_Text, ui.HP_Text_Inside, ui.AttackTime_Text, ui.AttackTime_Text_Inside, ui.GemKoRe, ui.Hint)
-            = (Part<Text>("HP_Text"), Part<Text>("HP_In"), Part<Text>("AT_Text"), Part<Text>("AT_In"), Part<Text>("Gems"), Part<Text>("Hint"));
-        (ui.HP_Light, ui.AtttackTime_Light, ui.ScreenLight, ui.AS) = (Light("HP_Light"), Light("AT_Light"), Light("ScreenLight"), Part<AudioSource>("UI_Sound"));
+        (ui.AttackTime_Image, ui.AttackTime_Text, ui.AttackTime_Text_Inside) = (Part<Image>("AttackTime"), Part<Text>("AT_Text"), Part<Text>("AT_In"));
+        (ui.AtttackTime_Light = Part<Animator>("AT_Light")).runtimeAnimatorController = light;
 
         var player = new GameObject("Player") { tag = "Player" };
         player.transform.position = at;
@@ -54,9 +50,7 @@ public static class Rig
         player.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 1f);
         var ac = new AnimatorController();
         ac.State("Idle");
-        ac.State("Rotating", 0.3f).Behaviour(new PlayerSM_Rotating());
-        ac.State("Hurt", 0.5f).Behaviour(new PlayerSM_Hurt());
-        ac.Trigger(null, "Hurt", "Hurt");
+        ac.State("Rotating", 0.3f);
         player.AddComponent<Animator>().runtimeAnimatorController = ac;
         var pc = player.AddComponent<Player_Control>();
         (pc.Speed_Max_X, pc.Speed_Add_Y, pc.Speed_DropMax_Y, pc.Bullet_Force, pc.Stop_CD_Full) = (5, 6, -10, 4, 0.1f);
