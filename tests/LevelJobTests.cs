@@ -8,18 +8,18 @@ using Xunit;
 public class LevelJobTests
 {
     /// <summary>Moves the player, held out of physics, by (dx, dy) a frame for that many frames.</summary>
-    public static void Move(GameObject player, float dx, float dy, int frames)
+    internal static void Move(GameObject player, float dx, float dy, int frames)
     {
         Player_Control.RIGID.simulated = false;
         for (int i = 0; i < frames; i++) { player.transform.position += new Vector3(dx, dy); Game.Run(1); }
     }
 
-    public static bool In(GameObject go, string state) => go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
+    internal static bool In(GameObject go, string state) => go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
 
     static GameObject[] Active<T>() => Engine.SceneObjects.Where(g => g.activeInHierarchy && g.GetComponent<T>() != null).ToArray();
 
     /// <summary>Scene 0 started and the player moved down the first stage's shaft to the turn's floor.</summary>
-    public static GameObject ToTheFirstTurn()
+    internal static GameObject ToTheFirstTurn()
     {
         var player = Game.Start();
         Move(player, 0, -0.25f, 270);
