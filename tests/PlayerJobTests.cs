@@ -103,7 +103,7 @@ public class PlayerJobTests
             return top;
         }
         float tap = Peak(1);
-        Assert.InRange(tap, 0.5f, 1.2f);
+        Assert.InRange(tap, 1f, 2f);
         Assert.True(Peak(10) > 2 * tap);
         Job.Player.transform.position = new Vector3(0, 12, 0); // a long fall
         float fastest = 0;

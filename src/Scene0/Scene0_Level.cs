@@ -122,7 +122,7 @@ public static partial class Scene0
         spawn.Shelter_Dachi = new[] { Shelter(), Shelter() };
         foreach (var shelter in spawn.Shelter_Dachi) Engine.MakePrefab(shelter);
         spawn.Spawn_Point = Make("Spawn_Point", p, 0, -10).transform;
-        spawn.Spawn_Point_U = Make("Spawn_Point_U", p, 0, 10).transform;
+        spawn.Spawn_Point_U = Make("Spawn_Point_U", p, 0, 3.5f).transform;
         spawn.Far = Far;
         return p;
     }
