@@ -13,17 +13,6 @@ public static class Rig
         return pool;
     }
 
-    /// <summary>An effect prefab: one 0.2 s state whose event at its end, Bye, puts it back in its pool.</summary>
-    public static GameObject Effect(string name, string pool)
-    {
-        var go = new GameObject(name);
-        go.AddComponent<Effect_PutBack>().Namae = pool;
-        var ac = new AnimatorController();
-        ac.State("Play", 0.2f).Event(0.2f, "Bye");
-        go.AddComponent<Animator>().runtimeAnimatorController = ac;
-        return Engine.MakePrefab(go);
-    }
-
     static T Part<T>(string name) where T : Component, new() => new GameObject(name).AddComponent<T>();
 
     /// <summary>The player at that point, with what its scripts look up: the layers, dust pools,
