@@ -59,7 +59,7 @@ public static partial class Scene0
         return shelterDoor;
     }
 
-    /// <summary>An Event_System spot facing right: its trigger, prompt, colliders and the walls that
+    /// <summary>An Event_System spot, facing right: its trigger, prompt, colliders and the walls that
     /// hold the player still.</summary>
     static Event_System Event(GameObject inside, string name, float x)
     {
