@@ -34,10 +34,10 @@ public class LevelJobTests
         var first = GameObject.Find("Backgorund");
         Move(player, 0, -0.25f, 400);
         float y = player.transform.position.y;
-        foreach (var kind in new[] { Active<Spawn_Wall>(), Active<Spawn_Platform>(), Active<Spawn_Ruins>(), Active<Spawn_Enermy>(), Active<Level_SunLight>() })
+        foreach (var (kind, far) in new[] { (Active<Spawn_Wall>(), 20), (Active<Spawn_Platform>(), 40), (Active<Spawn_Ruins>(), 20), (Active<Spawn_Enermy>(), 20), (Active<Level_SunLight>(), 20) })
         {
             Assert.Contains(kind, g => g.transform.position.y < y - 10);
-            Assert.DoesNotContain(kind, g => g.transform.position.y - y > 40.5f);
+            Assert.DoesNotContain(kind, g => g.transform.position.y - y > 2 * far + 0.5f); // back to the pool past 2 × Far
         }
         Assert.True(first.activeSelf && first.transform.position.y < -40); // back to its pool, and out again below
         Assert.All(Active<Spawn_Wall>(), s => Assert.True(s.GetComponent<Spawn_Wall>().BG.activeSelf));

@@ -1,6 +1,7 @@
 // Scene 0's level: the first pieces placed at the start, the pools of segments, platforms, ruins,
 // enemy waves and sunlight beams, the four turn segments and the props in the start area. A
-// segment is 10 long; a shaft is 7 wide between Wall boxes, a corridor 7 high.
+// segment is 10 long; a shaft is 7 wide between Wall boxes, a corridor 7 high. The turn up has
+// ledges up to the up shaft's first platform.
 using UnityEngine;
 
 public static partial class Scene0
@@ -31,7 +32,7 @@ public static partial class Scene0
         {
             Turn("LevelTurn_DownToRight", 4.5f, -5, chase, boss, 0, -5, (-4, -5, 1, 10), (0, -9, 9, 1), (4, -0.75f, 1, 1.5f)),
             Turn("LevelTurn_RightToDown", 4.5f, -4, chase, boss, 4.5f, -8, (4.5f, 4, 10, 1), (9, 0, 1, 9)),
-            Turn("LevelTurn_RightToUp", 4.5f, 4, chase, boss, 4.5f, 8, (4.5f, -4, 10, 1), (9, 0, 1, 9)),
+            Turn("LevelTurn_RightToUp", 4.5f, 4, chase, boss, 4.5f, 8, (4.5f, -4, 10, 1), (9, 0, 1, 9), (3, -0.5f, 1.5f, 0.5f), (6, 3, 1.5f, 0.5f), (3, 6.5f, 1.5f, 0.5f)),
             Turn("LevelTurn_UpToRight", 4.5f, 5, chase, boss, 0, 5, (-4, 5, 1, 10), (0.5f, 9.5f, 10, 1), (4, 0.75f, 1, 1.5f)),
         };
 
@@ -123,7 +124,7 @@ public static partial class Scene0
         foreach (var shelter in spawn.Shelter_Dachi) Engine.MakePrefab(shelter);
         spawn.Spawn_Point = Make("Spawn_Point", p, 0, -10).transform;
         spawn.Spawn_Point_U = Make("Spawn_Point_U", p, 0, 3.5f).transform;
-        spawn.Far = Far;
+        spawn.Far = 2 * Far; // footholds reach the top of an up shaft before the level turns right
         return p;
     }
 
