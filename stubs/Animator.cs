@@ -57,7 +57,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal AnimatorState state;
-        public float normalizedTime { get; internal set; }
         public string name => state?.name;
         public bool IsTag(string tag) => state != null && state.tag == tag;
         public bool IsName(string name) => state != null && state.name == name;
@@ -112,7 +111,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             Ensure();
-            return new AnimatorStateInfo { state = current, normalizedTime = current != null && current.length > 0 ? time / current.length : 0 };
+            return new AnimatorStateInfo { state = current };
         }
 
         /// <summary>Back to the default state with fresh parameters, as when its object is activated.</summary>

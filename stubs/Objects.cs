@@ -167,8 +167,6 @@ namespace UnityEngine
         public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 localScale { get => localScl; set => localScl = value; }
         public Vector3 lossyScale => _parent == null ? localScl : Scale(_parent.lossyScale, localScl);
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
 
         public Transform parent { get => _parent; set => SetParent(value); }
 
