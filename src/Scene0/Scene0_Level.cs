@@ -217,10 +217,13 @@ public static partial class Scene0
         return zone;
     }
 
-    /// <summary>The props of the start area: a bouncer, kill zones, a Level_Spawn and a Wall_Spawn.</summary>
+    /// <summary>The start area: walls above the first segment, a bouncer, kill zones, a Level_Spawn and a
+    /// Wall_Spawn.</summary>
     static void Props()
     {
         var start = Make("Start_Area");
+        Solid(start, "Wall_L", -4, 10, 1, 20, Wall); // the shaft is closed above the start
+        Solid(start, "Wall_R", 4, 10, 1, 20, Wall);
         Bouncer(start, -2.5f, -6);
         Killer(start, 2.6f, -14, true);
         Killer(start, -2.6f, -18, false);
