@@ -241,12 +241,12 @@ public static partial class Scene0
         var pools = new[] { "Simple", "ChaseEach", "RotatingWithS", "Walk" };
         for (int i = 0; i < 4; i++) levelSpawn.Spawn_Object[i] = GameObject.Find("SwimmingPool_Enermy_" + pools[i]).GetComponent<ObjectPool>().Object;
         levelSpawn.Spawn_Object[5] = levelSpawn.Spawn_Object[7] = crate;
-        levelSpawn.Spawn_Object[6] = Engine.MakePrefab(Bouncer(Make("Bouncer", null, 1000, 1000), 0, 0).transform.parent.gameObject);
-        levelSpawn.Spawn_Object[8] = Engine.MakePrefab(Killer(Make("Spikes", null, 1000, 1000), 0, 0, false).transform.parent.gameObject);
+        levelSpawn.Spawn_Object[6] = Engine.MakePrefab(Bouncer(null, 1000, 1000));
+        levelSpawn.Spawn_Object[8] = Engine.MakePrefab(Killer(null, 1000, 1000, false));
 
         var wallSpawn = Make("Wall_Spawn", start, 0, -30).AddComponent<Wall_Spawn>();
         Make("Spawn_Wall", wallSpawn.gameObject, -1.5f, -2);
-        wallSpawn.Wall = Engine.MakePrefab(Solid(Make("Wall", null, 1000, 1000), "Block", 0, 0, 3, 1, Wall).transform.parent.gameObject);
+        wallSpawn.Wall = Engine.MakePrefab(Solid(null, "Wall", 1000, 1000, 3, 1, Wall));
         var grounds = new GameObject[4];
         for (int i = 0; i < 4; i++) grounds[i] = Engine.MakePrefab(Solid(null, "Ground_" + i, 1000, 1000, 0.6f + 0.3f * i, 0.4f));
         wallSpawn.Wall_Child_1 = GroundSpawn(wallSpawn.gameObject, -2, levelSpawn.Spawn_Object, grounds);
