@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static partial class Scene0
 {
-    static readonly Vector3 Room = new Vector3(-300, 300);
+    static readonly Vector3 Room = new Vector3(-300, 0);
 
     static readonly string[] ItemNamae = { "Quick Edge", "Spin Boots", "Gem Magnet", "Long Guard", "Turn Salve", "Full Potion", "Heart Stone", "Burst Corpse" };
     static readonly string[] ItemDes =
@@ -33,6 +33,7 @@ public static partial class Scene0
         enter.Spawn = Make("Spawn_Inside", s, Room.x - 5, Room.y - 1).transform;
         var exit = Door(s, "Exit", Room.x + 6, Room.y - 1, 1, 2, inside, false);
         exit.Spawn = Make("Spawn_Outside", s, 2.5f, 0).transform;
+        Solid(s, "Ledge", 2.5f, -1, 1.5f, 0.5f); // under the spot the exit leads back to
 
         Solid(s, "Floor", Room.x, Room.y - 2, 14, 1);
         Solid(s, "Wall_L", Room.x - 7, Room.y + 1, 1, 7, Wall);
@@ -75,8 +76,8 @@ public static partial class Scene0
             e.Event_Object[i].SetActive(false);
         }
         e.Collider4Player = Make("Collider4Player", spot);
-        Solid(e.Collider4Player, "Hold_L", -0.8f, 0.5f, 0.3f, 2, Wall);
-        Solid(e.Collider4Player, "Hold_R", 0.8f, 0.5f, 0.3f, 2, Wall);
+        Solid(e.Collider4Player, "Hold_L", -1.2f, 0.5f, 0.3f, 2, Wall); // outside the trigger, so they push the player toward its middle
+        Solid(e.Collider4Player, "Hold_R", 1.2f, 0.5f, 0.3f, 2, Wall);
         e.Collider4Player.SetActive(false);
         e.Selled = new bool[8];
         return e;
