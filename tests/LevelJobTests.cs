@@ -55,7 +55,7 @@ public class LevelJobTests
         Assert.Equal(0, Camera_Follow.Rot_Target);
         Move(player, 0.25f, 0, 20);
         var chase = GameObject.Find("Chase_Platform(Clone)").transform;
-        Assert.Equal(player.transform.position.x - 8, chase.position.x, 3);
+        Assert.Equal(player.transform.position.x - 12, chase.position.x, 3);
 
         // job 7: backing into the chase platform costs 1 HP, knocks the player on and plays Rote_Hurt
         Player_Control.RIGID.simulated = true;

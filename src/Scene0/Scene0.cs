@@ -131,7 +131,7 @@ public static partial class Scene0
 
         var control = p.AddComponent<Player_Control>();
         control.Speed_Max_X = 5;
-        control.Speed_Add_Y = 8;
+        control.Speed_Add_Y = 9;
         control.Speed_DropMax_Y = -10;
         control.Bullet_Force = 5;
         control.Shoot_CD_Full = 0.2f;

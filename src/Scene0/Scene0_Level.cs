@@ -23,7 +23,7 @@ public static partial class Scene0
         Box(chase, 9, 1);
         Look(chase);
         var platform = chase.AddComponent<Chase_Platform>();
-        platform.Distance = 8;
+        platform.Distance = 12; // far enough behind that one missed jump in an up shaft lands on the platform below
         platform.Pon_Force = 8;
         Engine.MakePrefab(chase);
 
@@ -32,8 +32,8 @@ public static partial class Scene0
         {
             Turn("LevelTurn_DownToRight", 4.5f, -5, chase, boss, 0, -5, (-4, -5, 1, 10), (0, -9, 9, 1), (4, -0.75f, 1, 1.5f)),
             Turn("LevelTurn_RightToDown", 4.5f, -4, chase, boss, 4.5f, -8, (4.5f, 4, 10, 1), (9, 0, 1, 9)),
-            Turn("LevelTurn_RightToUp", 4.5f, 4, chase, boss, 4.5f, 8, (4.5f, -4, 10, 1), (9, 0, 1, 9), (3, -0.5f, 1.5f, 0.5f), (6, 3, 1.5f, 0.5f), (3, 6.5f, 1.5f, 0.5f)),
-            Turn("LevelTurn_UpToRight", 4.5f, 5, chase, boss, 0, 5, (-4, 5, 1, 10), (0.5f, 9.5f, 10, 1), (4, 0.75f, 1, 1.5f)),
+            Turn("LevelTurn_RightToUp", 4.5f, 4, chase, boss, 1.5f, -2.75f, (4.5f, -4, 10, 1), (9, 0, 1, 9), (3, -0.5f, 1.5f, 0.5f), (6, 3, 1.5f, 0.5f), (1.75f, 6.5f, 1.5f, 0.5f)),
+            Turn("LevelTurn_UpToRight", 4.5f, 5, chase, boss, 6.5f, 2.25f, (-4, 5, 1, 10), (0.5f, 9.5f, 10, 1), (4, 0.75f, 1, 1.5f)),
         };
 
         Pool("Backgorund", Segment(turns), 4);
@@ -99,15 +99,17 @@ public static partial class Scene0
         return Engine.MakePrefab(t);
     }
 
-    /// <summary>Inactive child layouts of Ground boxes, named Name_0, Name_1 ...</summary>
-    static GameObject[] Layouts(GameObject parent, string name, int count)
+    /// <summary>Inactive child layouts of Ground boxes, named Name_0, Name_1 ...; ruins are background
+    /// art with no boxes.</summary>
+    static GameObject[] Layouts(GameObject parent, string name, int count, bool solid = true)
     {
         var layouts = new GameObject[count];
         for (int i = 0; i < count; i++)
         {
             var layout = layouts[i] = Make(name + "_" + i, parent);
-            Solid(layout, "Ground", 0, 0, 1.2f + 0.2f * (i % 5), 0.5f);
-            if (i % 3 == 1) Solid(layout, "Ground", 1.8f, -0.6f, 0.8f, 0.5f);
+            if (!solid) Look(layout);
+            else Solid(layout, "Ground", 0, 0, 1.2f + 0.2f * (i % 5), 0.5f);
+            if (solid && i % 3 == 1) Solid(layout, "Ground", 1.8f, -0.6f, 0.8f, 0.5f);
             layout.SetActive(false);
         }
         return layouts;
@@ -142,7 +144,7 @@ public static partial class Scene0
     static GameObject Ruins(string name)
     {
         var r = Make(name, null, 1000, 1000);
-        var layouts = Layouts(r, "Ruin", 9);
+        var layouts = Layouts(r, "Ruin", 9, false);
         var point = Make("Spawn_Point", r, name == "Ruins" ? 0 : 10, name == "Ruins" ? -10 : 0).transform;
         if (name == "Ruins")
         {
@@ -202,6 +204,7 @@ public static partial class Scene0
     static GameObject Killer(GameObject parent, float x, float y, bool trigger)
     {
         var zone = Make(trigger ? "Acid" : "Spikes", parent, x, y);
+        if (!trigger) zone.layer = Ground; // solid spikes are ground the player stands and jumps on
         Box(zone, 1.5f, 0.4f, trigger);
         Look(zone);
         if (trigger)
