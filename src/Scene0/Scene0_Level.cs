@@ -20,6 +20,7 @@ public static partial class Scene0
     static void Level()
     {
         var chase = Make("Chase_Platform", null, 1000, 1000);
+        chase.layer = Ground; // a platform: the player it bounces can jump off it
         Box(chase, 9, 1);
         Look(chase);
         var platform = chase.AddComponent<Chase_Platform>();
