@@ -250,7 +250,7 @@ public static partial class Scene0
 
         var wallSpawn = Make("Wall_Spawn", start, 0, -30).AddComponent<Wall_Spawn>();
         Make("Spawn_Wall", wallSpawn.gameObject, -1.5f, -2);
-        wallSpawn.Wall = Engine.MakePrefab(Solid(null, "Wall", 1000, 1000, 3, 1, Wall));
+        wallSpawn.Wall = Engine.MakePrefab(Solid(null, "Wall", 1000, 1000, 2, 1, Wall)); // leaves room to fall past beside the ground pieces
         var grounds = new GameObject[4];
         for (int i = 0; i < 4; i++) grounds[i] = Engine.MakePrefab(Solid(null, "Ground_" + i, 1000, 1000, 0.6f + 0.3f * i, 0.4f));
         wallSpawn.Wall_Child_1 = GroundSpawn(wallSpawn.gameObject, -2, levelSpawn.Spawn_Object, grounds);
