@@ -28,6 +28,7 @@ public class ShelterJobTests
     {
         Enter();
         Assert.Equal(Part("Spawn_Inside").position.x, player.transform.position.x, 2);
+        Assert.InRange(player.transform.position.y - shelter.transform.position.y, -2, 2); // level with the door: an up shaft's pieces stay put
         Assert.True(Part("Shelter_Camera").gameObject.activeInHierarchy);
         Assert.False(Object.FindObjectOfType<Camera_Follow>().enabled);
         Assert.False(Music.isPlaying);
