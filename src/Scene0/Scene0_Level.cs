@@ -109,8 +109,11 @@ public static partial class Scene0
         {
             var layout = layouts[i] = Make(name + "_" + i, parent);
             if (!solid) Look(layout);
-            else Solid(layout, "Ground", 0, 0, 1.2f + 0.2f * (i % 5), 0.5f);
-            if (solid && i % 3 == 1) Solid(layout, "Ground", 1.8f, -0.6f, 0.8f, 0.5f);
+            else
+            {
+                Solid(layout, "Ground", 0, 0, 1.2f + 0.2f * (i % 5), 0.5f);
+                if (i % 3 == 1) Solid(layout, "Ground", 1.8f, -0.6f, 0.8f, 0.5f);
+            }
             layout.SetActive(false);
         }
         return layouts;
