@@ -3,26 +3,15 @@ using Xunit;
 
 public class PhysicsTests
 {
-    /// <summary>An enemy with contact damage.</summary>
-    static GameObject Enemy(Vector3 at)
-    {
-        var enemy = new GameObject("Enemy") { tag = "Enermy" };
-        enemy.transform.position = at;
-        enemy.AddComponent<Rigidbody2D>().gravityScale = 0;
-        enemy.AddComponent<BoxCollider2D>();
-        enemy.AddComponent<Enermy_Collision>();
-        return enemy;
-    }
-
     [Fact]
     public void Landing_on_an_enemy_refills_the_charges_and_costs_no_HP()
     {
-        Game.Load(() => { Rig.Player(new Vector3(0, 1.5f, 0)); Enemy(Vector3.zero); });
-        Game.Run(1);
+        Job.Start();
+        Job.Player.transform.position = new Vector3(0, 2.5f, 0);
+        var enermy = Job.Enermy("Simple", new Vector3(0, 1, 0));
         Player_Control.Bullet_Count = 0;
-        Game.Run(30);
-        Assert.Equal(4, Player_Control.Bullet_Count);
-        Assert.Equal(4, Player_Status.Player_HP);
-        Assert.Equal("", Game.Log.ToString());
+        Job.Until(() => Player_Control.Bullet_Count == 4);
+        Assert.Equal((4, 4), (Player_Control.Bullet_Count, Player_Status.Player_HP));
+        Assert.True(Job.At.y > enermy.transform.position.y + 0.5f); // refilled on top of it, not on the ground below
     }
 }
