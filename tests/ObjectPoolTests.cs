@@ -6,6 +6,15 @@ public class ObjectPoolTests
 {
     static int Count(string name) => Engine.SceneObjects.Count(o => o.name == name);
 
+    /// <summary>A pool object of that name holding howMany copies of prefab.</summary>
+    static ObjectPool Pool(string name, GameObject prefab, int howMany)
+    {
+        var pool = new GameObject(name).AddComponent<ObjectPool>();
+        pool.Object = prefab;
+        pool.HowMany = howMany;
+        return pool;
+    }
+
     /// <summary>An enemy prefab: Enermy_Simple's Draw sets HP to HP_Full.</summary>
     static GameObject Enemy()
     {
@@ -23,7 +32,7 @@ public class ObjectPoolTests
             var outer = new GameObject("Outer");
             var nested = outer.AddComponent<ObjectPool>();
             (nested.Object, nested.HowMany) = (inner, 2);
-            Rig.Pool("Pool", Engine.MakePrefab(outer), 3);
+            Pool("Pool", Engine.MakePrefab(outer), 3);
         });
         var copies = Engine.SceneObjects.Where(o => o.name == "Outer(Clone)").ToList();
         Assert.Equal(3, copies.Count);
@@ -35,7 +44,7 @@ public class ObjectPoolTests
     [Fact]
     public void GetOne_places_activates_and_draws_a_queued_copy_and_PutBack_queues_it_again()
     {
-        Game.Load(() => Rig.Pool("Pool", Enemy(), 1));
+        Game.Load(() => Pool("Pool", Enemy(), 1));
         var pool = GameObject.Find("Pool").GetComponent<ObjectPool>();
         pool.GetOne(new Vector3(1, 2, 0), Quaternion.Euler(0, 0, 90), new Vector3(2, 2, 1));
         var copy = Engine.SceneObjects.Single(o => o.name == "Enemy(Clone)");
@@ -56,7 +65,7 @@ public class ObjectPoolTests
     [Fact]
     public void An_empty_pool_makes_a_new_active_copy_that_it_does_not_queue()
     {
-        Game.Load(() => Rig.Pool("Pool", Enemy(), 0));
+        Game.Load(() => Pool("Pool", Enemy(), 0));
         var pool = GameObject.Find("Pool").GetComponent<ObjectPool>();
         pool.GetOne(new Vector3(1, 2, 0), Quaternion.identity, Vector3.one);
         var copy = Engine.SceneObjects.Single(o => o.name == "Enemy(Clone)");
