@@ -22,7 +22,7 @@ public class LevelJobTests
     internal static GameObject ToTheFirstTurn()
     {
         var player = Game.Start();
-        Move(player, 0, -0.25f, 270);
+        Move(player, 0, -0.25f, 430);
         return player;
     }
 
@@ -50,6 +50,8 @@ public class LevelJobTests
     {
         var player = ToTheFirstTurn();
         Assert.Equal((1, 2), (Level_Manager.Level_Direction, Level_Manager.Level_Progress_ARY));
+        int segments = GameObject.Find("Level_Manager").GetComponent<Level_Manager>().Level_HowMuch;
+        Assert.Equal(-10 * segments, GameObject.Find("LevelTurn_DownToRight(Clone)").transform.position.y); // after that many segments of 10
         Assert.True(In(GameObject.Find("Canvas"), "ButtonRotating_DownToRight"));
         Assert.Equal("1-1 clear\nnext 1-2", GameObject.Find("Hint").GetComponent<Text>().text.TrimEnd());
         Assert.Equal(0, Camera_Follow.Rot_Target);

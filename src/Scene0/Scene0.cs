@@ -17,7 +17,6 @@ public static partial class Scene0
     public static void Build()
     {
         Settings();
-        new GameObject("Level_Manager").AddComponent<Level_Manager>().Level_HowMuch = 10;
         var player = Player();
         var cloak = Make("Cloak");
         Look(cloak);

@@ -38,6 +38,8 @@ public static partial class Scene0
         };
 
         Pool("Backgorund", Segment(turns), 4);
+        // After the pool's copies, whose Awake each counts a segment drawn: its Awake sets progress to 0.
+        new GameObject("Level_Manager").AddComponent<Level_Manager>().Level_HowMuch = 10;
         Pool("Platform", Platform(), 4);
         Pool("Platform_R", Platform_R(), 4);
         Pool("Ruins", Ruins("Ruins"), 4);
