@@ -240,6 +240,7 @@ public class PlayerJobTests
     {
         Job.Start();
         var bar = GameObject.Find("HPBonus_Image").GetComponent<Image>();
+        Assert.Equal(0f, bar.fillAmount); // no bonus yet
         for (int i = 1; i <= 3; i++)
         {
             Job.Player.SendMessage("HP_Change", 1);

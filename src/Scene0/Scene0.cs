@@ -188,6 +188,7 @@ public static partial class Scene0
         ui.HP_Text_Inside = Make("HP_Text_Inside", canvas).AddComponent<Text>();
         ui.HP_Light = Anime(Make("HP_Light", canvas), Once("UILight_HP"));
         ui.HPBonus_Image = Make("HPBonus_Image", canvas).AddComponent<Image>();
+        ui.HPBonus_Image.fillAmount = 0; // no bonus yet
         ui.AttackTime_Image = Make("AttackTime_Image", canvas).AddComponent<Image>();
         ui.AttackTime_Text = Make("AttackTime_Text", canvas).AddComponent<Text>();
         ui.AttackTime_Text_Inside = Make("AttackTime_Text_Inside", canvas).AddComponent<Text>();
