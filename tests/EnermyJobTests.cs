@@ -50,7 +50,7 @@ public class EnermyJobTests
             case "BouncLR": // flies sideways, turning back at a wall
                 Assert.True(V().x < 0);
                 Job.Until(() => V().x > 0);
-                Assert.Equal(-3.1f, e.transform.position.x, 1); // at the left wall
+                Assert.Equal(-2.8f, e.transform.position.x, 1); // at the left wall
                 break;
             case "ChargeX": // charges at the player, the cross speed damped
             case "ChargeY":

@@ -273,21 +273,25 @@ public class PlayerJobTests
     {
         Job.Start();
         var camera = GameObject.Find("Main_Camera").transform;
-        void Settle(Vector3 player, Vector3 expected)
-        {
-            Job.Player.transform.position = player;
-            Game.Run(60);
-            Assert.True((camera.position - expected).magnitude < 0.05f, camera.position.ToString());
-        }
-        Player_Control.RIGID.simulated = false; // held where the test puts it
-        Settle(new Vector3(2.5f, 5, 0), new Vector3(0, 3.5f, -10)); // within 3 of Limit_CameraX: x on it, y 1.5 below
-        Settle(new Vector3(5, 3, 0), new Vector3(6.3f, 0.8f, -10)); // beyond: x 1.3 ahead, y within 0.8 of Limit_CameraY
-        Player_Control.RIGID.simulated = true;
-        Settle(Vector3.zero, new Vector3(0, -1.55f, -10));
+        void Sees(float x, float y) => Assert.True((camera.position - new Vector3(x, y, -10)).magnitude < 0.05f, camera.position + " " + Job.At);
+        Game.Press("Right", 80); // off the start ground, down the shaft against its right wall
+        Assert.True(Job.At.x > 2.8f && Job.At.y < -10);
+        Assert.True(Mathf.Abs(camera.position.x) < 0.05f && Mathf.Abs(camera.position.y - Job.At.y) < 2); // x on Limit_CameraX, y with the player
+        Job.Until(() => Job.Control.IS_LAND, 200);
+        Game.Run(60);
+        Sees(0, Job.At.y - 1.5f);
         var still = camera.position;
-        Job.Enermy("Simple", Job.At + new Vector3(0.8f, 0, 0));
+        Job.Ball();
         Job.Until(() => Player_Status.Player_HP < 4);
         Assert.Equal(0.3f, (camera.position - still).magnitude, 2); // Shock_Times
+
+        LevelJobTests.ToTheFirstTurn();
+        camera = GameObject.Find("Main_Camera").transform;
+        Player_Control.RIGID.simulated = true;
+        Game.Press("Right", 100); // along the corridor's floor
+        Game.Run(60);
+        Assert.True(Job.Control.IS_LAND && Job.At.x > 9);
+        Sees(Job.At.x + 1.3f, Camera_Follow.Limit_CameraY - 0.8f); // x 1.3 ahead, y within 0.8 of Limit_CameraY
     }
 
     [Fact]

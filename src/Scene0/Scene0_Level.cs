@@ -1,12 +1,15 @@
 // Scene 0's level: the first pieces placed at the start, the pools of segments, platforms, ruins,
 // enemy waves and sunlight beams, the four turn segments and the props in the start area. A
-// segment is 10 long; a shaft is 7 wide between Wall boxes, a corridor 7 high. The turn up has
+// segment is 10 long; a shaft is 6.4 wide between Wall boxes, a corridor 6.4 high. The turn up has
 // ledges up to the up shaft's first platform.
 using UnityEngine;
 
 public static partial class Scene0
 {
     const float Far = 20;
+    // Walls are this thick, centred 4 from the way's centre line: 3.2 inside, so by any wall, floor or
+    // ceiling the player's centre stays within 3 of that line, where Camera_Follow follows it.
+    const float Thick = 1.6f;
 
     static GameObject Solid(GameObject parent, string name, float x, float y, float w, float h, int layer = Ground)
     {
@@ -31,10 +34,10 @@ public static partial class Scene0
         var boss = Engine.MakePrefab(Boss());
         var turns = new[]
         {
-            Turn("LevelTurn_DownToRight", 4.5f, -5, chase, boss, 0, -5, (-4, -5, 1, 10), (0, -9, 9, 1), (4, -0.75f, 1, 1.5f)),
-            Turn("LevelTurn_RightToDown", 4.5f, -4, chase, boss, 4.5f, -8, (4.5f, 4, 10, 1), (9, 0, 1, 9)),
-            Turn("LevelTurn_RightToUp", 4.5f, 4, chase, boss, 1.5f, -2.75f, (4.5f, -4, 10, 1), (9, 0, 1, 9), (3, -0.5f, 1.5f, 0.5f), (6, 3, 1.5f, 0.5f), (1.75f, 6.5f, 1.5f, 0.5f)),
-            Turn("LevelTurn_UpToRight", 4.5f, 5, chase, boss, 6.5f, 2.25f, (-4, 5, 1, 10), (0.5f, 9.5f, 10, 1), (4, 0.75f, 1, 1.5f)),
+            Turn("LevelTurn_DownToRight", 4.5f, -5, chase, boss, 0, -5, (-4, -5, Thick, 10), (0, -9, 9, Thick), (4, -0.9f, Thick, 1.8f)),
+            Turn("LevelTurn_RightToDown", 4.5f, -4, chase, boss, 4.5f, -8, (4.5f, 4, 10, Thick), (8.5f, 0, Thick, 9)),
+            Turn("LevelTurn_RightToUp", 4.5f, 4, chase, boss, 1.5f, -2.75f, (4.5f, -4, 10, Thick), (8.5f, 0, Thick, 9), (3, -0.5f, 1.5f, 0.5f), (6, 3, 1.5f, 0.5f), (2.05f, 6.5f, 1.5f, 0.5f)),
+            Turn("LevelTurn_UpToRight", 4.5f, 5, chase, boss, 6.5f, 2.25f, (-4, 5, Thick, 10), (0.5f, 9, 10, Thick), (4, 0.9f, Thick, 1.8f)),
         };
 
         Pool("Backgorund", Segment(turns), 4);
@@ -62,8 +65,8 @@ public static partial class Scene0
     {
         var s = Make("Backgorund", null, 1000, 1000);
         var bg = Make("BG", s);
-        Solid(bg, "Wall_L", -4, -5, 1, 10, Wall);
-        Solid(bg, "Wall_R", 4, -5, 1, 10, Wall);
+        Solid(bg, "Wall_L", -4, -5, Thick, 10, Wall);
+        Solid(bg, "Wall_R", 4, -5, Thick, 10, Wall);
         bg.SetActive(false);
         var wall = s.AddComponent<Spawn_Wall>();
         wall.BG_Dachi = new[] { bg };
@@ -113,8 +116,8 @@ public static partial class Scene0
             if (!solid) Look(layout);
             else
             {
-                Solid(layout, "Ground", 0, 0, 1.2f + 0.2f * (i % 5), 0.5f);
-                if (i % 3 == 1) Solid(layout, "Ground", 1.8f, -0.6f, 0.8f, 0.5f);
+                Solid(layout, "Ground", 0, 0, i < 3 ? 1.3f : 1.2f + 0.2f * (i % 5), 0.5f); // 0 to 2 stand by a wall, at x ±2.55
+                if (i is 4 or 7) Solid(layout, "Ground", 0.8f, -0.6f, 0.8f, 0.5f);
             }
             layout.SetActive(false);
         }
@@ -231,11 +234,11 @@ public static partial class Scene0
     static void Props()
     {
         var start = Make("Start_Area");
-        Solid(start, "Wall_L", -4, 10, 1, 20, Wall); // the shaft is closed above the start
-        Solid(start, "Wall_R", 4, 10, 1, 20, Wall);
+        Solid(start, "Wall_L", -4, 10, Thick, 20, Wall); // the shaft is closed above the start
+        Solid(start, "Wall_R", 4, 10, Thick, 20, Wall);
         Bouncer(start, -2.5f, -6);
-        Killer(start, 2.6f, -14, true);
-        Killer(start, -2.6f, -18, false);
+        Killer(start, 2.45f, -14, true);
+        Killer(start, -2.45f, -18, false);
 
         var crate = Make("Crate", null, 1000, 1000);
         Look(crate);

@@ -33,7 +33,7 @@ public static partial class Scene0
         enter.Spawn = Make("Spawn_Inside", s, Room.x - 5, Room.y - 1).transform;
         var exit = Door(s, "Exit", Room.x + 6, Room.y - 1, 1, 2, inside, false);
         exit.Spawn = Make("Spawn_Outside", s, 2.5f, 0).transform;
-        Solid(s, "Ledge", 2.5f, -2.05f, 1.5f, 0.5f); // under the spot the exit leads back to, low enough that stepping off it misses the door
+        Solid(s, "Ledge", 2.45f, -2.05f, 1.5f, 0.5f); // under the spot the exit leads back to, low enough that stepping off it misses the door
 
         Solid(s, "Floor", Room.x, Room.y - 2, 14, 1);
         Solid(s, "Wall_L", Room.x - 7, Room.y + 1, 1, 7, Wall);
