@@ -79,8 +79,8 @@ public class Boss_Core : MonoBehaviour
         }
 
         // Re-enables the hit box and light once the invincibility window passes after a part
-        // break.
-        if (invis_Time >= invis_Time_Full)
+        // break, while the boss lives.
+        if (invis_Time >= invis_Time_Full && !Ded)
         {
             COLLIDER.enabled = true;
             Light.enabled = true;

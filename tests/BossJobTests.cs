@@ -68,6 +68,7 @@ public class BossJobTests
 
         // 10 s on, the end light plays, then scene 0 loads again
         Run(485);
+        Assert.False(heart.COLLIDER.enabled || heart.Light.enabled); // dead, it stays unhittable
         Assert.False(In(GameObject.Find("ScreenLight"), "Light_End"));
         Run(20);
         Assert.True(In(GameObject.Find("ScreenLight"), "Light_End"));
