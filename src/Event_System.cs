@@ -131,7 +131,8 @@ public class Event_System : MonoBehaviour {
 	void Update () {
 		//執行 - 休息 & 購物
 		if(CrossPlatformInputManager.GetButtonDown("Jump") || Input.GetKeyDown(KeyCode.Space)){//輸入偵測
-			if(Player_Control.Event_Trigger){//在觸發區內
+			// SR, this spot's prompt, shows only while the player is in this spot's own trigger.
+			if(Player_Control.Event_Trigger && SR.enabled){//在觸發區內
 				// The action only fires when the player faces the same way as this object's scale.
 				if(Player_Transform.localScale.x == My_Transform.localScale.x){//有面向觸發
 					if(Is_Fire){//偵測為布囉卡

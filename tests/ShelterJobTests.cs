@@ -104,7 +104,12 @@ public class ShelterJobTests
         Enter();
         var story = Part("Shelter_Camera").FindChild("Story");
         Player_Status.Player_HP = 1;
-        Game.Press("Right", 30); // to the fire, facing it
+        Game.Press("Right", 30); // to the fire
+        Game.Run(2);
+        Game.Press("Left", 1); // facing the stand across the room: Jump opens nothing
+        Game.Press("Jump", 1);
+        Assert.Equal(("Idle", false), (State, Part("Shop").GetComponent<Event_System>().Shopping));
+        Game.Press("Right", 1); // facing the fire
         Game.Press("Jump", 1);
         Assert.Equal(("Rest", false, 3, false), (State, Player_Control.ABLE, Player_Status.Player_HP, Part("Shop").GetComponent<Event_System>().Shopping));
         Assert.True(story.FindChild("Story_1_1").gameObject.activeSelf);

@@ -18,8 +18,7 @@ public static partial class Scene0
     {
         var s = Make("Shelter", null, 1000, 1000);
         var music = Sound(s, "Shelter_Theme", 30);
-        // What the doors switch on and off: the camera, the fire and the stand, so only the room the
-        // player is in acts on Jump (Player_Control.Event_Trigger is one flag for every Event_System).
+        // What the doors switch on and off: the camera, the fire and the stand.
         var inside = Make("Inside", s, Room.x, Room.y);
         var cam = Make("Shelter_Camera", inside);
         var shelterCamera = cam.AddComponent<Shelter_Camera>();
@@ -112,8 +111,8 @@ public static partial class Scene0
 
     static void Shop(Event_System e, GameObject shop)
     {
-        // The stand faces left, the fire right: each spot that the player faces sees Jump while the
-        // player stands in either spot's trigger.
+        // The stand faces left, the fire right: a spot acts on Jump while the player stands in its
+        // trigger facing it.
         e.transform.localScale = new Vector3(-1, 1, 1);
         e.Buroka_Shop = Look(Make("Buroka_Shop", e.gameObject));
         e.Buroka_Shop.enabled = false;
