@@ -218,9 +218,9 @@ public class Event_System : MonoBehaviour {
 				Collider4Player.SetActive(false);//讓Player移動
 			} else if(ANIME_Sprite[Shop_Int-1].sprite != null && Is_Shop && ItemPrice <= Player_Status.Gem_Have){//隨機商店
 					Selled[SellingItem[Shop_Int-1]] = true;//設定Bool儲存
-					// Gives the stored state this array itself, so it and Selled now share the
-					// same data.
-					Level_Manager.Selled_Item = Selled;//傳送Selled陣列給永久儲存
+					// Marks the item in the stored state itself, which other stands' copies don't
+					// overwrite.
+					Level_Manager.Selled_Item[SellingItem[Shop_Int-1]] = true;//傳送給永久儲存
 					ANIME_Sprite[Shop_Int-1].sprite = null;//移除Sprite
 					Player_Status.Gem_Have -= ItemPrice;//扣寶石
 					// Each purchase doubles the price of later items at this stand, e.g. 10

@@ -5,7 +5,7 @@ using Xunit;
 /// shaft, the player moved to one's entrance door.</summary>
 public class ShelterJobTests
 {
-    GameObject player, shelter;
+    GameObject player, shelter, other;
 
     /// <summary>Scene 0 started, two shelters placed and the player moved to one's entrance door: the
     /// door takes the player in. The other shelter's fire and stand must not act.</summary>
@@ -13,7 +13,7 @@ public class ShelterJobTests
     {
         player = Game.Start();
         var prefab = GameObject.Find("SwimmingPool_Platform").GetComponent<ObjectPool>().Object.GetComponent<Spawn_Platform>().Shelter_Dachi[0];
-        Object.Instantiate(prefab, new Vector3(-60, 0), Quaternion.identity); // another shelter, as a turn's and a segment's can be
+        other = Object.Instantiate(prefab, new Vector3(-60, 0), Quaternion.identity); // another shelter, as a turn's and a segment's can be
         shelter = Object.Instantiate(prefab, new Vector3(-30, 0), Quaternion.identity);
         player.transform.position = Part("Entrance").position;
         Game.Run(2);
@@ -47,6 +47,10 @@ public class ShelterJobTests
     public void The_shop_sells_items_and_upgrades_for_gems()
     {
         Enter();
+        var second = other.transform.FindChild("Inside");
+        second.gameObject.SetActive(true); // the other shelter's stand opens before the purchases here
+        Game.Run(1);
+        second.gameObject.SetActive(false);
         var shop = Part("Shop").GetComponent<Event_System>();
         var text = shop.Des_Text;
         Game.Press("Right", 80); // to the stand
@@ -96,6 +100,16 @@ public class ShelterJobTests
         Assert.Equal((6, 7, 0), (Player_Status.Player_HP, Player_Control.Bullet_Max, Player_Status.Gem_Have));
         Game.Press("Jump", 1);
         Assert.Equal((7, 0), (Player_Control.Bullet_Max, Player_Status.Gem_Have));
+
+        // the other stand sells item 0: the record keeps the items sold here too
+        var stand = second.FindChild("Shop").GetComponent<Event_System>();
+        second.gameObject.SetActive(true);
+        stand.Is_Shop = true;
+        stand.SellingItem = new[] { 0, 1, 2 };
+        Player_Status.Gem_Have = 10;
+        stand.SendMessage("Shop");
+        stand.SendMessage("Shop");
+        Assert.True(Level_Manager.Selled_Item[0] && Level_Manager.Selled_Item[5] && Level_Manager.Selled_Item[6]);
     }
 
     [Fact]
