@@ -119,8 +119,8 @@ public class Enermy_AttackMoveX : MonoBehaviour {
         }
         else if (Dir == 1)
         {
-            // Dir 1 also changes x, the same axis it moves on.
-            Velocity.x = Speed * Shoot_Dir * 2;
+            // Dir 1 moves along x, so it sidesteps along y.
+            Velocity.y = Speed * Shoot_Dir * 2;
 
             Pool_DmgBall.GetOne(Shoot_Point.position, Quaternion.Euler(0, 0, 180 * Shoot_Dir), new Vector3(0.25f, 0.25f, Shoot_Speed));
 

@@ -46,6 +46,12 @@ public class EnermyJobTests
                 Assert.Equal(new Vector2(0, 1), V());
                 Attack<Enermy_AttackMoveX>(s => s.Dodge_CD = 1.1f);
                 Assert.Equal((2f, 1), (System.Math.Abs(V().x), Balls()));
+                Level_Manager.Level_Direction = 1; // along a corridor: moves along x, sidesteps along y
+                e.SendMessage("Draw");
+                Player_Control.Attacking = false;
+                Game.Run(1);
+                Attack<Enermy_AttackMoveX>(s => s.Dodge_CD = 1.1f);
+                Assert.Equal((1f, 2f), (V().x, System.Math.Abs(V().y)));
                 break;
             case "BouncLR": // flies sideways, turning back at a wall
                 Assert.True(V().x < 0);
