@@ -73,8 +73,8 @@ public class Level_SunLight : MonoBehaviour {
         Son_Transform.localScale = new Vector3(Random.Range(1f, 5f), 7, 1);
 
         // The z scale acts as an orientation flag, copied to the next beam through GetOne's scale
-        // argument.
-        if (My_Transform.localScale.z == 1)
+        // argument. It is read from transform, since the pool's first Draw comes before Start.
+        if (transform.localScale.z == 1)
             Is_H = true;
         else
             Is_H = false;

@@ -43,6 +43,7 @@ public class LevelJobTests
         Assert.All(Active<Spawn_Wall>(), s => Assert.True(s.GetComponent<Spawn_Wall>().BG.activeSelf));
         Assert.Contains(Active<Spawn_Platform>(), p => p.transform.position.y < y && p.GetComponent<Spawn_Platform>().Platform.activeSelf);
         Assert.Contains(Engine.SceneObjects, e => e.activeInHierarchy && e.tag == "Enermy" && e.transform.position.y < y - 5);
+        Assert.DoesNotContain("Level_SunLight.Draw", Game.Log.ToString()); // a beam's first Draw, before its Start, works
     }
 
     [Fact]
