@@ -91,8 +91,7 @@ public class Spawn_Enermy : MonoBehaviour {
                     Enermy_GaCha = LevelEnermy_1[Random.Range(0, LevelEnermy_1.Length)];
                     for(int j = 0; j < 3; j++)
                     {
-                        // Level 1 checks against all three earlier picks; the other levels check
-                        // only the current slot, which is always 99.
+                        // Each level checks against all three earlier picks.
                         while(Enermy_GaCha == Self_Evade[j])
                         {
                             Enermy_GaCha = LevelEnermy_1[Random.Range(0, LevelEnermy_1.Length)];
@@ -102,7 +101,7 @@ public class Spawn_Enermy : MonoBehaviour {
                     break;
                 case 2:
                     Enermy_GaCha = LevelEnermy_2[Random.Range(0, LevelEnermy_2.Length)];
-                    while (Enermy_GaCha == Self_Evade[i])
+                    while (Enermy_GaCha == Self_Evade[0] || Enermy_GaCha == Self_Evade[1] || Enermy_GaCha == Self_Evade[2])
                     {
                         Enermy_GaCha = LevelEnermy_2[Random.Range(0, LevelEnermy_2.Length)];
                         print(Enermy_GaCha);
@@ -111,7 +110,7 @@ public class Spawn_Enermy : MonoBehaviour {
                     break;
                 case 3:
                     Enermy_GaCha = LevelEnermy_3[Random.Range(0, LevelEnermy_3.Length)];
-                    while (Enermy_GaCha == Self_Evade[i])
+                    while (Enermy_GaCha == Self_Evade[0] || Enermy_GaCha == Self_Evade[1] || Enermy_GaCha == Self_Evade[2])
                     {
                         Enermy_GaCha = LevelEnermy_3[Random.Range(0, LevelEnermy_3.Length)];
                         print(Enermy_GaCha);
@@ -120,7 +119,7 @@ public class Spawn_Enermy : MonoBehaviour {
                     break;
                 case 4:
                     Enermy_GaCha = LevelEnermy_4[Random.Range(0, LevelEnermy_4.Length)];
-                    while (Enermy_GaCha == Self_Evade[i])
+                    while (Enermy_GaCha == Self_Evade[0] || Enermy_GaCha == Self_Evade[1] || Enermy_GaCha == Self_Evade[2])
                     {
                         Enermy_GaCha = LevelEnermy_4[Random.Range(0, LevelEnermy_4.Length)];
                         print(Enermy_GaCha);
