@@ -46,8 +46,8 @@ public class Spawn_Platform_R : MonoBehaviour
         if (Level_Manager.Level_Direction == 2)
         {
             // Distance is always computed but only used to spawn in direction 1; the recycle check
-            // still uses it in the other directions.
-            Distance = My_Transform.position.y - Player_Transform.position.y;
+            // still uses it in the other directions. Going up, it grows as the player climbs past.
+            Distance = Player_Transform.position.y - My_Transform.position.y;
         }
 
         // A side segment looks ahead 1.5×Far, further than the vertical spawners.
