@@ -162,7 +162,8 @@ public class Boss : MonoBehaviour
                                     Cannon_Start[i] = false;
                                     Cannon_Timer[i] = 0;
 
-                                    if (i == 3)
+                                    // The last cannon drawn fires last and ends the volley.
+                                    if (i == Cannon_Order[2])
                                     {
                                         Shooting = false;
                                     }
