@@ -61,9 +61,8 @@ public class Enermy_ShootForce : MonoBehaviour {
 		// The z of the scale carries Shoot_Speed for the damage-ball pool, with 0.125 as the ball
 		// size.
 		Pool_DmgBall.GetOne(My_Transform.position, My_Transform.rotation, new Vector3(0.125f, 0.125f, Shoot_Speed));
-		// Sets the velocity away from the player, a recoil, scaled by the deltaTime of the frame
-		// it fires.
-		Velocity = (My_Transform.position - Player_Transform.position).normalized * Speed * Time.deltaTime;
+		// Sets the velocity away from the player, a recoil of Speed.
+		Velocity = (My_Transform.position - Player_Transform.position).normalized * Speed;
 		RIGID.velocity = Velocity;
 	}
 

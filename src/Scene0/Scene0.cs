@@ -309,7 +309,7 @@ public static partial class Scene0
         Enermy<Enermy_HurtDodge>("HurtDodge", 0, null, e => { e.Speed = 250; e.Speed_Max = 1.5f; e.HP = e.HP_Full = 2; e.Drop_Gem = 10; e.Dodge_Force = 5; e.WithHelmet = new Sprite("WithHelmet"); e.NoHelmet = new Sprite("NoHelmet"); });
         Enermy<Enermy_RotatingMyself>("RotatingMyself", 0, null, e => { e.Speed = 100; e.SpeedMax = 1.5f; e.HP = e.HP_Full = 1; e.Drop_Gem = 4; e.Turn_CD_Full = 1; });
         Enermy<Enermy_RotatingWithS>("RotatingWithS", 0, null, e => { e.Speed = 90; e.HP = e.HP_Full = 1; e.Drop_Gem = 4; });
-        Enermy<Enermy_ShootForce>("ShootForce", 0, Looping("Shoot", 1), e => { e.Speed = 100; e.Shoot_Speed = 3; e.HP = e.HP_Full = 1; e.Drop_Gem = 6; });
+        Enermy<Enermy_ShootForce>("ShootForce", 0, Looping("Shoot", 1), e => { e.Speed = 2; e.Shoot_Speed = 3; e.HP = e.HP_Full = 1; e.Drop_Gem = 6; });
         Enermy<Enermy_Simple>("Simple", 0, null, e => { e.Speed = 250; e.Speed_Max = 1.5f; e.HP = e.HP_Full = 1; e.Drop_Gem = 2; });
         Enermy<Enermy_StandShoot>("StandShoot", 0, Once("Enermy_StandShoot_Shoot"), e => { e.Shoot_Speed = 3; e.Shoot_CD_Full = 2; e.HP = e.HP_Full = 1; e.Drop_Gem = 6; e.Shoot_Point = Child(e, "Shoot_Point", 0.5f, 0); });
         Enermy<Enermy_Walk>("Walk", 1, null, e => { e.Speed = 100; e.Turn_CD_Full = 0.5f; e.HP = e.HP_Full = 1; e.Drop_Gem = 4; e.Ground_Checker = new[] { Child(e, "Ground_Checker_1", 0.2f, -0.5f), Child(e, "Ground_Checker_2", 0.5f, -0.5f) }; });
