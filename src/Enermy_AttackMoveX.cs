@@ -119,10 +119,10 @@ public class Enermy_AttackMoveX : MonoBehaviour {
         }
         else if (Dir == 1)
         {
-            // Dir 1 moves along x, so it sidesteps along y.
+            // Dir 1 moves along x, so it sidesteps along y and fires the other way along y.
             Velocity.y = Speed * Shoot_Dir * 2;
 
-            Pool_DmgBall.GetOne(Shoot_Point.position, Quaternion.Euler(0, 0, 180 * Shoot_Dir), new Vector3(0.25f, 0.25f, Shoot_Speed));
+            Pool_DmgBall.GetOne(Shoot_Point.position, Quaternion.Euler(0, 0, 90 + 90 * Shoot_Dir), new Vector3(0.25f, 0.25f, Shoot_Speed));
 
             Shoot_Dir *= -1;
         }

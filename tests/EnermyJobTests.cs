@@ -50,8 +50,13 @@ public class EnermyJobTests
                 e.SendMessage("Draw");
                 Player_Control.Attacking = false;
                 Game.Run(1);
-                Attack<Enermy_AttackMoveX>(s => s.Dodge_CD = 1.1f);
-                Assert.Equal((1f, 2f), (V().x, System.Math.Abs(V().y)));
+                var before = Job.Actives();
+                Attack<Enermy_AttackMoveX>(s => { s.Dodge_CD = 1.1f; s.Shoot_Dir = -1; });
+                Assert.Equal((1f, -2f), (V().x, V().y)); // steps down, and fires up, away from its step
+                var shot = Job.Since(before).Single(g => g.name == "DmgBall(Clone)").transform;
+                float from = shot.position.y;
+                Game.Run(5);
+                Assert.True(shot.position.y > from);
                 break;
             case "BouncLR": // flies sideways, turning back at a wall
                 Assert.True(V().x < 0);
