@@ -23,6 +23,7 @@ public class Level_Manager : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
         Event_System.Story_Progress = 0;
+        Event_System.Selled_HowMuch = 0;
 
         BossBattle = false;
 

@@ -25,8 +25,10 @@ public class SlipTests
     {
         Game.Start();
         for (int i = 0; i < 8; i++) Level_Manager.Selled_Item[i] = true;
+        Event_System.Selled_HowMuch = 8;
         SceneManager.LoadScene(0);
         Assert.All(Level_Manager.Selled_Item, sold => Assert.False(sold));
+        Assert.Equal(0, Event_System.Selled_HowMuch); // shops draw items again
     }
 
     [Fact]
