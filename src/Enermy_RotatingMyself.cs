@@ -59,7 +59,7 @@ public class Enermy_RotatingMyself : MonoBehaviour {
 		// Dir is a quarter-turn index: 0 pushes +y, 1 pushes -x, 2 pushes -y; any other value gets
 		// no forward push.
 		Dir = Level_Manager.Level_Direction;
-		My_Transform.rotation = Quaternion.Euler(0f, 0f, 90f * (float)Dir);
+		My_Transform.rotation = Quaternion.Euler(0f, 0f, 90f * Dir);
 
 		// Picks the first sideways push at random, either 1 or -1.
 		De_Dir = (Random.Range(0, 2)==1)? 1 : -1;
@@ -133,11 +133,11 @@ public class Enermy_RotatingMyself : MonoBehaviour {
 		Velocity = RIGID.velocity;
 
 		if (Dir == 0 || Dir == 2) {
-			RIGID.AddForce(new Vector2(Speed * (float)De_Dir, 0f) * Time.deltaTime);
+			RIGID.AddForce(new Vector2(Speed * De_Dir, 0f) * Time.deltaTime);
 		}
 		else {
 			if (Dir == 1) {
-				RIGID.AddForce(new Vector2(0f, Speed * (float)De_Dir) * Time.deltaTime);
+				RIGID.AddForce(new Vector2(0f, Speed * De_Dir) * Time.deltaTime);
 			}
 		}
 	}
@@ -163,8 +163,8 @@ public class Enermy_RotatingMyself : MonoBehaviour {
 			// The z of the scale is passed to the corpse pool as a per-type value, 9 here.
 			Pool_Cropse.GetOne(My_Transform.position, My_Transform.rotation, new Vector3(1f, 1f, 9f));
 			Dropping_Gem(Drop_Gem);
-			Pool_BlueExplo1.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, (float)UnityEngine.Random.Range(0, 360)), Vector3.one);
-			Pool_BlueExplo2.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, (float)UnityEngine.Random.Range(0, 360)), Vector3.one);
+			Pool_BlueExplo1.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, Random.Range(0, 360)), Vector3.one);
+			Pool_BlueExplo2.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, Random.Range(0, 360)), Vector3.one);
 
 			if (HP > -10f) {
 				Player_ComboSystem.Combo_Count++;

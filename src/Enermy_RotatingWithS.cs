@@ -66,8 +66,8 @@ public class Enermy_RotatingWithS : MonoBehaviour {
 
 			Pool_Cropse.GetOne(My_Transform.position, My_Transform.rotation, new Vector3(1f, 1f, 10f));
 			Dropping_Gem(Drop_Gem);
-			Pool_BlueExplo1.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, (float)UnityEngine.Random.Range(0, 360)), Vector3.one);
-			Pool_BlueExplo2.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, (float)UnityEngine.Random.Range(0, 360)), Vector3.one);
+			Pool_BlueExplo1.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, Random.Range(0, 360)), Vector3.one);
+			Pool_BlueExplo2.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, Random.Range(0, 360)), Vector3.one);
 
 			if (HP > -10f) {
 				Player_ComboSystem.Combo_Count++;

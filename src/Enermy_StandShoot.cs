@@ -95,8 +95,8 @@ public class Enermy_StandShoot : MonoBehaviour {
 
 			Pool_Cropse.GetOne(My_Transform.position, My_Transform.rotation, new Vector3(1f, 1f, 13f));
 			Dropping_Gem(Drop_Gem);
-			Pool_BlueExplo1.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, (float)UnityEngine.Random.Range(0, 360)), Vector3.one);
-			Pool_BlueExplo2.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, (float)UnityEngine.Random.Range(0, 360)), Vector3.one);
+			Pool_BlueExplo1.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, Random.Range(0, 360)), Vector3.one);
+			Pool_BlueExplo2.GetOne(My_Transform.position, Quaternion.Euler(0f, 0f, Random.Range(0, 360)), Vector3.one);
 
 			// HP above -10 after the killing hit adds to the combo.
 			if (HP > -10f) {

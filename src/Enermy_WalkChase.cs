@@ -66,8 +66,8 @@ public class Enermy_WalkChase : MonoBehaviour {
 			}
 			Pool_Cropse.GetOne(My_Transform.position , My_Transform.rotation , new Vector3(1 , 1, 15));//取屍體 (位置 , 角度 , 大小(固定層數))
 			Dropping_Gem(Drop_Gem);//掉寶石
-			Pool_BlueExplo1.GetOne(My_Transform.position , Quaternion.Euler(0 , 0 , (float)Random.Range(0 , 360)) , Vector3.one);//取爆1 (位置 , 角度(隨機) , 大小(預設))
-			Pool_BlueExplo2.GetOne(My_Transform.position , Quaternion.Euler(0 , 0 , (float)Random.Range(0 , 360)) , Vector3.one);//取爆2 (位置 , 角度(隨機) , 大小(預設))
+			Pool_BlueExplo1.GetOne(My_Transform.position , Quaternion.Euler(0 , 0 , Random.Range(0 , 360)) , Vector3.one);//取爆1 (位置 , 角度(隨機) , 大小(預設))
+			Pool_BlueExplo2.GetOne(My_Transform.position , Quaternion.Euler(0 , 0 , Random.Range(0 , 360)) , Vector3.one);//取爆2 (位置 , 角度(隨機) , 大小(預設))
 			// Only kills that leave HP above -10 add to the combo, so a single hit that overkills
 			// by 10 or more does not count.
 			if(HP >  -10){//試除決定性傷害

@@ -14,7 +14,7 @@ public class Ground_Spawn : MonoBehaviour {
 			// the 4 prefabs is used.
 			int Random_Time = UnityEngine.Random.Range(0,15);
 			if(Random_Time < 4){
-				GameObject Enermy = Instantiate(Ground[Random_Time] , Spawn_Ground[i].position , Quaternion.identity) as GameObject;
+				GameObject Enermy = Instantiate(Ground[Random_Time] , Spawn_Ground[i].position , Quaternion.identity);
 				Enermy.transform.SetParent(this.transform);
 				Vector2 Scale_Temp = Enermy.transform.localScale;
 				// The spawned piece is mirrored to match the sign of its spawn point.

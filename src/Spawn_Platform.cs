@@ -230,6 +230,6 @@ public class Spawn_Platform : MonoBehaviour {
         }
 
         // One of the first two shelter prefabs; in upward levels it is placed 1.3 units lower.
-        Save_Shelter = (GameObject)Instantiate(Shelter_Dachi[Random.Range(0, 2)], Selected_SpawnPoint.position + new Vector3(0, Level_Manager.Level_Direction == 2 ? -1.3f : 0, 0), Quaternion.identity);
+        Save_Shelter = Instantiate(Shelter_Dachi[Random.Range(0, 2)], Selected_SpawnPoint.position + new Vector3(0, Level_Manager.Level_Direction == 2 ? -1.3f : 0, 0), Quaternion.identity);
     }
 }

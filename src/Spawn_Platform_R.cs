@@ -141,6 +141,6 @@ public class Spawn_Platform_R : MonoBehaviour
     }
     void Spawn_Shelter()
     {
-        Save_Shelter = (GameObject)Instantiate(Shelter_Dachi[0], Spawn_Point.position + new Vector3(0, -2.7f, 0), Quaternion.identity);
+        Save_Shelter = Instantiate(Shelter_Dachi[0], Spawn_Point.position + new Vector3(0, -2.7f, 0), Quaternion.identity);
     }
 }

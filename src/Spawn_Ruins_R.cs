@@ -85,7 +85,7 @@ public class Spawn_Ruins_R : MonoBehaviour
         Platform_Transform.position = My_Transform.position + new Vector3(UnityEngine.Random.Range(2f, 2f), 0f, 0f);
         // Flips the piece horizontally at random; Abs first keeps an earlier flip from carrying
         // over.
-        Platform_Transform.localScale = new Vector3(Mathf.Abs(Platform_Transform.localScale.x) * (UnityEngine.Random.Range(0, 2) != 1f ? -1 : 1), Platform_Transform.localScale.y, 1);
+        Platform_Transform.localScale = new Vector3(Mathf.Abs(Platform_Transform.localScale.x) * (UnityEngine.Random.Range(0, 2) != 1 ? -1 : 1), Platform_Transform.localScale.y, 1);
         Mark = Fortune;
     }
 }

@@ -228,7 +228,7 @@ public class Spawn_Wall : MonoBehaviour
         BG.SetActive(true);
         // Level progress counts segments only outside boss fights.
         if (!Level_Manager.BossBattle)
-            Level_Manager.Level_Progress = (ushort)(Level_Manager.Level_Progress + 1);
+            Level_Manager.Level_Progress++;
     }
 
     /// <summary>

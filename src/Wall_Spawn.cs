@@ -29,7 +29,7 @@ public class Wall_Spawn : MonoBehaviour
     {
         if (Player.transform.position.y < transform.position.y + 5f && !Run_Once)
         {
-            GameObject gameObject = (GameObject)Instantiate(Wall, Spawn_Wall.position, Quaternion.identity);
+            GameObject gameObject = Instantiate(Wall, Spawn_Wall.position, Quaternion.identity);
             gameObject.name = "Wall";
             Run_Once = true;
         }
