@@ -17,7 +17,7 @@ public class Spawn_Ruins_R : MonoBehaviour
     private Transform Platform_Transform;
     public static int Mark;
     public bool Run_Once;
-    public int Fortune = 0xbe3b;
+    public int Fortune = 48763;
     private float Pos_y;
     public float Distance;
     public float Far;

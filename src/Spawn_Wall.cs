@@ -34,7 +34,7 @@ public class Spawn_Wall : MonoBehaviour
     private Transform LevelTurn_Transform;
 
     public static int Mark;
-    public int Fortune = 0xbe3b;
+    public int Fortune = 48763;
     public bool Run_Once;
     public bool Run_Once_Turn;
     public bool Is_Turn;
