@@ -32,9 +32,7 @@ public class Boss_Blade : MonoBehaviour
 
     void OnTriggerStay2D(Collider2D COL)
     {
-        string NAME = COL.gameObject.tag;
-
-        if (NAME == "Player")
+        if (COL.gameObject.tag == "Player")
         {
             // The knockback applies even while invincible; only damage is gated.
             Player_Control.RIGID.velocity = new Vector3(0, KnockBack_Force, 0);

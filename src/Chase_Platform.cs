@@ -44,8 +44,7 @@ public class Chase_Platform : MonoBehaviour {
 	}
 		
 	void OnCollisionEnter2D(Collision2D COL){
-		GameObject Temp_GameObject = COL.gameObject;
-		if(Temp_GameObject.tag == "Player"){
+		if(COL.gameObject.tag == "Player"){
 			if(Dir == 1){
 				// Direction 1 pushes sideways with a small lift, while directions 0 and 2 push
 				// straight up.

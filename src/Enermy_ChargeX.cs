@@ -43,8 +43,7 @@ public class Enermy_ChargeX : MonoBehaviour {
     {
         // Above Speed_Max the velocity is clamped to it; at or under the cap a pull toward the
         // player is added. Force and clamp never both apply in one frame.
-        Vector2 VVV = RIGID.velocity;
-        if (VVV.magnitude>Speed_Max)
+        if (RIGID.velocity.magnitude>Speed_Max)
         {
             Velocity = RIGID.velocity.normalized * Speed_Max;
         }

@@ -43,8 +43,7 @@ public class Enermy_ChargeY : MonoBehaviour {
     {
         // Over Speed_Max the velocity is clamped; otherwise a pull toward the player is added.
         // Only one branch runs per frame.
-        Vector2 VVV = RIGID.velocity;
-        if (VVV.magnitude > Speed_Max)
+        if (RIGID.velocity.magnitude > Speed_Max)
         {
             Velocity = RIGID.velocity.normalized * Speed_Max;
         }

@@ -16,7 +16,7 @@ public class Enermy_Collision : MonoBehaviour {
     void Start () {
         My_Transform = transform;
         CAMERA = FindObjectOfType<Camera_Follow>().gameObject;
-        Player_Control = FindObjectOfType<Player_Control>().GetComponent<Player_Control>();
+        Player_Control = FindObjectOfType<Player_Control>();
         HayUI = FindObjectOfType<UI_Manager>();
     }
     
@@ -47,7 +47,7 @@ public class Enermy_Collision : MonoBehaviour {
                 // absolute value so later hits start from a positive x.
                 KBV.x = KBV.x * Mathf.Sign(CBtrf.position.x - My_Transform.position.x);
                 Player_Control.RIGID.velocity = KBV;
-                global::Player_Control.KBV = KBV;
+                Player_Control.KBV = KBV;
                 KBV.x = Mathf.Abs(KBV.x);
                 SCALE = CBtrf.localScale;
                 // Turns the player to face the enemy that hit it.

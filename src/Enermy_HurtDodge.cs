@@ -51,8 +51,7 @@ public class Enermy_HurtDodge : MonoBehaviour {
     }
     void Move()
     {
-        Vector2 VVV = RIGID.velocity;
-        if (VVV.magnitude > Speed_Max)
+        if (RIGID.velocity.magnitude > Speed_Max)
         {
             // The cap is multiplied by Speed_Times, so after the dodge the clamp lets speed reach
             // 7 times Speed_Max.

@@ -114,16 +114,13 @@ public class Event_System : MonoBehaviour {
 		}
 	}
 	void OnTriggerStay2D(Collider2D COL){
-		GameObject Temp_GameObject = COL.gameObject;
-		Transform Temp_Transform = Temp_GameObject.transform;
-		if(Temp_GameObject.tag == "Player"){//碰撞到玩家
+		if(COL.gameObject.tag == "Player"){//碰撞到玩家
 			SR.enabled = true;//UI出來
 			Player_Control.Event_Trigger = true;//觸發儲存
 		}
 	}
 	void OnTriggerExit2D(Collider2D COL){
-		GameObject Temp_GameObject = COL.gameObject;
-		if(Temp_GameObject.tag == "Player"){//碰撞到玩家
+		if(COL.gameObject.tag == "Player"){//碰撞到玩家
 			SR.enabled = false;//隱藏UI
 			Player_Control.Event_Trigger = false;//取消觸發儲存
 		}

@@ -16,7 +16,7 @@ public class Shelter_Camera : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        Player_Transform = FindObjectOfType<Player_Control>().gameObject.transform;
+        Player_Transform = FindObjectOfType<Player_Control>().transform;
         My_Transform = transform;
 
         // In upward levels the camera and its Story and Shop children are turned 180°, so those

@@ -58,7 +58,7 @@ public class Spawn_Wall : MonoBehaviour
     {
         Pool = GameObject.Find("SwimmingPool_Backgorund").GetComponent<ObjectPool>();
         My_Transform = transform;
-        Player_Transform = FindObjectOfType<Player_Control>().gameObject.transform;
+        Player_Transform = FindObjectOfType<Player_Control>().transform;
         UI_Button = GameObject.Find("Canvas").GetComponent<Animator>();
         HayUI = FindObjectOfType<UI_Manager>();
 

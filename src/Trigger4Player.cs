@@ -16,8 +16,7 @@ public class Trigger4Player : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D COL)
     {
-        string tag = COL.gameObject.tag;
-        if (tag == "Player")
+        if (COL.gameObject.tag == "Player")
         {
             if (My_AS != null)
             {
@@ -33,8 +32,7 @@ public class Trigger4Player : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D COL)
     {
-        string tag = COL.gameObject.tag;
-        if (tag == "Player")
+        if (COL.gameObject.tag == "Player")
         {
             Player_Control.MaKaSeTe = true;
             Player_Control.IS_LAND_Static = false;
@@ -43,8 +41,7 @@ public class Trigger4Player : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D COL)
     {
-        string tag = COL.gameObject.tag;
-        if (tag == "Player")
+        if (COL.gameObject.tag == "Player")
         {
             if (My_AS != null)
             {

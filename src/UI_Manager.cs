@@ -157,11 +157,7 @@ public class UI_Manager : MonoBehaviour
     {
         int OriTemp = Level_Manager.Level;
 
-        int Temp = Level_Manager.Level;
-
         int TempLevelDown = Level_Manager.Level_Progress_ARY - 1;
-
-        int TempLevelUp = Level_Manager.Level_Progress_ARY;
 
         // A progress of 1 means the stage just cleared was the last one, 3, of the previous level.
         if (TempLevelDown == 0)
@@ -182,7 +178,7 @@ public class UI_Manager : MonoBehaviour
         Hint.text = OriTemp + "-" + TempLevelDown
                         + " clear"
                         + '\n' + "next "
-                        + Temp + "-" + TempLevelUp
+                        + Level_Manager.Level + "-" + Level_Manager.Level_Progress_ARY
                         + '\n' + '\n' + '\n' + '\n';
     }
 
