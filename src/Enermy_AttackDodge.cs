@@ -161,14 +161,14 @@ public class Enermy_AttackDodge : MonoBehaviour {
         }
 
         // One big gem per 10, one small per remaining 2; 15 gives 1 big and 2 small.
-        int Hary = HowMany / 10;
-        int Gay = ((HowMany % 10) / 2);
+        int Big = HowMany / 10;
+        int Small = ((HowMany % 10) / 2);
 
-        for (int i = Hary; i > 0; i--)
+        for (int i = Big; i > 0; i--)
         {
             Pool_Gem.GetOne(transform.position, Quaternion.identity, new Vector3(2f, 2f, 2f));
         }
-        for (int i = Gay; i > 0; i--)
+        for (int i = Small; i > 0; i--)
         {
             Pool_Gem.GetOne(transform.position, Quaternion.identity, Vector3.one);
         }

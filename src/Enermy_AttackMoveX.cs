@@ -190,14 +190,14 @@ public class Enermy_AttackMoveX : MonoBehaviour {
         { Pool_Gem = GameObject.Find("SwimmingPool_Gem").GetComponent<ObjectPool>(); }
 
         // One big gem per 10, one small per remaining 2; 9 gives no big and 4 small.
-        int Hary = HowMany / 10;
-        int Gay = ((HowMany % 10) / 2);
+        int Big = HowMany / 10;
+        int Small = ((HowMany % 10) / 2);
 
-        for (int i = Hary; i > 0; i--)
+        for (int i = Big; i > 0; i--)
         {
             Pool_Gem.GetOne(transform.position, Quaternion.identity, new Vector3(2f, 2f, 2f));
         }
-        for (int i = Gay; i > 0; i--)
+        for (int i = Small; i > 0; i--)
         {
             Pool_Gem.GetOne(transform.position, Quaternion.identity, Vector3.one);
         }

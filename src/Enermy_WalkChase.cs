@@ -86,12 +86,12 @@ public class Enermy_WalkChase : MonoBehaviour {
 		#region 放寶石
 		// Each large gem stands for 10, each small gem for 2, and an odd remainder is dropped,
 		// e.g. 27 gives 2 large and 3 small (26).
-		int Remainder = HowMany / 10;//放幾個大寶石
-		int Remainder2 = (HowMany % 10)/2;//放幾個小寶石
-		for(int i = Remainder ; i > 0 ; i --){
+		int Big = HowMany / 10;//放幾個大寶石
+		int Small = (HowMany % 10)/2;//放幾個小寶石
+		for(int i = Big ; i > 0 ; i --){
 			Pool_Gem.GetOne(transform.position, Quaternion.identity ,  new Vector3(2 , 2 ,2));//位置 , 角度 , 大小	
 		}
-		for(int i = Remainder2 ; i > 0 ; i --){
+		for(int i = Small ; i > 0 ; i --){
 			Pool_Gem.GetOne(transform.position  , Quaternion.identity , Vector3.one);			
 		}													
 		#endregion
