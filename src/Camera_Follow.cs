@@ -5,9 +5,9 @@ public class Camera_Follow : MonoBehaviour {
 	public static float Rot_Target;
 	public float SmoothTime;//平滑轉換攝影機用到的
 	public float TurnTime;
-	Vector3 Zero_V = Vector3.zero;//平滑轉換攝影機用到的
-	private float Zero_F;
-	private Transform MY_tarnsform;
+	Vector3 Move_Velocity = Vector3.zero;//平滑轉換攝影機用到的
+	private float Rot_Velocity;
+	private Transform My_Transform;
 	private Transform Player_transform;
 	public float Camera_X;
 	public float Camera_Y;
@@ -20,7 +20,7 @@ public class Camera_Follow : MonoBehaviour {
 		// Forces a portrait fullscreen resolution each time this camera starts.
 		Screen.SetResolution(1080, 1920, true);
 		Player_transform = FindObjectOfType<Player_Control>().transform;
-		MY_tarnsform = transform;
+		My_Transform = transform;
 		// The limits and target rotation are static and shared, so they are reset here to stop
 		// values from a previous scene carrying over.
 		Limit_CameraX = 0;
@@ -31,8 +31,8 @@ public class Camera_Follow : MonoBehaviour {
     void FixedUpdate(){
 		// Unity reports eulerAngles.z in 0..360, so a target near 0 approached from 359 will swing
 		// the long way round.
-		Rot = Mathf.SmoothDamp(MY_tarnsform.eulerAngles.z , Rot_Target , ref Zero_F , TurnTime);
-		MY_tarnsform.rotation = Quaternion.Euler(0 , 0 , Rot);
+		Rot = Mathf.SmoothDamp(My_Transform.eulerAngles.z , Rot_Target , ref Rot_Velocity , TurnTime);
+		My_Transform.rotation = Quaternion.Euler(0 , 0 , Rot);
 		switch(Level_Manager.Level_Direction){
 		case(0)://橫移
 			// Inside a 6-unit band around Limit_CameraX the x position locks to the limit; outside
@@ -78,9 +78,9 @@ public class Camera_Follow : MonoBehaviour {
 			}
 			break;
 		}
-		// Zero_V holds SmoothDamp's velocity between calls and must persist across frames for the
-		// motion to stay smooth.
-		MY_tarnsform.position = Vector3.SmoothDamp(MY_tarnsform.position , new Vector3(Camera_X , Camera_Y , Camera_Z) , ref Zero_V , SmoothTime);//平滑移動攝影機
+		// Move_Velocity holds SmoothDamp's velocity between calls and must persist across frames for
+		// the motion to stay smooth.
+		My_Transform.position = Vector3.SmoothDamp(My_Transform.position , new Vector3(Camera_X , Camera_Y , Camera_Z) , ref Move_Velocity , SmoothTime);//平滑移動攝影機
 	}
 	public void Camera_Shock(){
 		float moveX = UnityEngine.Random.Range(-1f , 1f);

@@ -7,7 +7,7 @@ using UnityEngine;
 public class Player_ComboSystem : MonoBehaviour
 {
     private ObjectPool Pool_Shadow;
-    private Transform Player_Tramsform;
+    private Transform Player_Transform;
     private UI_Manager HayUI;
     private TextMesh Combo_Text;
     public float Shadow_CD;
@@ -19,7 +19,7 @@ public class Player_ComboSystem : MonoBehaviour
     private void Start()
     {
         Pool_Shadow = GameObject.Find("SwimmingPool_PlayerShadow").GetComponent<ObjectPool>();
-        Player_Tramsform = FindObjectOfType<Player_Control>().transform;
+        Player_Transform = FindObjectOfType<Player_Control>().transform;
         HayUI = FindObjectOfType<UI_Manager>();
         Combo_Text = GameObject.Find("Bullet_Text").GetComponent<TextMesh>();
         Combo_Count = 0f;
@@ -82,6 +82,6 @@ public class Player_ComboSystem : MonoBehaviour
 
     private void GET()
     {
-        Pool_Shadow.GetOne(Player_Tramsform.position, Quaternion.identity, Player_Tramsform.localScale);
+        Pool_Shadow.GetOne(Player_Transform.position, Quaternion.identity, Player_Transform.localScale);
     }
 }
