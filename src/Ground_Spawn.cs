@@ -14,12 +14,12 @@ public class Ground_Spawn : MonoBehaviour {
 			// the 4 prefabs is used.
 			int Random_Time = UnityEngine.Random.Range(0,15);
 			if(Random_Time < 4){
-				GameObject Enermy = Instantiate(Ground[Random_Time] , Spawn_Ground[i].position , Quaternion.identity);
-				Enermy.transform.SetParent(this.transform);
-				Vector2 Scale_Temp = Enermy.transform.localScale;
+				GameObject Piece = Instantiate(Ground[Random_Time] , Spawn_Ground[i].position , Quaternion.identity);
+				Piece.transform.SetParent(this.transform);
+				Vector2 Scale_Temp = Piece.transform.localScale;
 				// The spawned piece is mirrored to match the sign of its spawn point.
 				Scale_Temp.x *= Mathf.Sign(Spawn_Ground[i].localScale.x);
-				Enermy.transform.localScale = Scale_Temp;
+				Piece.transform.localScale = Scale_Temp;
 			}
 		}
 		for(int i = 0 ; i < 3 ; i ++){

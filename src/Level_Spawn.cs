@@ -12,7 +12,7 @@ public class Level_Spawn : MonoBehaviour {
 	/// </summary>
 	void Start () 
     {  
-        for (int i1 = 0; i1 < 3; i1++)
+        for (int i = 0; i < 3; i++)
         {
             // 48763 is a lock value: once it is set, this and every later spawner place nothing,
             // because Save_RND is static.
@@ -35,7 +35,7 @@ public class Level_Spawn : MonoBehaviour {
 
                         if (Generator == 3)
                         {
-                            Instantiate(Spawn_Object[Generator], Spawn_Point[i1].transform.position + new Vector3(Random.Range(-2f, 2f), 0), Quaternion.identity);
+                            Instantiate(Spawn_Object[Generator], Spawn_Point[i].transform.position + new Vector3(Random.Range(-2f, 2f), 0), Quaternion.identity);
                         }
                         else
                         {
@@ -45,7 +45,7 @@ public class Level_Spawn : MonoBehaviour {
                             if (Random.Range(0, 2) == 1)
                                 Set_X *= -1;
 
-                            GameObject Obj_Spawn = Instantiate(Spawn_Object[Generator], Spawn_Point[i1].transform.position + new Vector3(Set_X, 0), Quaternion.identity);
+                            GameObject Obj_Spawn = Instantiate(Spawn_Object[Generator], Spawn_Point[i].transform.position + new Vector3(Set_X, 0), Quaternion.identity);
 
                             if (Set_X > 1)
                                 Obj_Spawn.transform.localScale = new Vector3(-1, 1, 1);
@@ -63,7 +63,7 @@ public class Level_Spawn : MonoBehaviour {
                             Generator = Random.Range(5, 9);
                         } while (Generator == Save_RND);
 
-                        Instantiate(Spawn_Object[Generator], Spawn_Point[i1].transform.position + new Vector3(Random.Range(-2f, 2f), 0), Quaternion.identity);
+                        Instantiate(Spawn_Object[Generator], Spawn_Point[i].transform.position + new Vector3(Random.Range(-2f, 2f), 0), Quaternion.identity);
                         Save_RND = Generator;
                     }
                 }

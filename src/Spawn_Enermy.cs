@@ -51,7 +51,7 @@ public class Spawn_Enermy : MonoBehaviour {
             Distance = Player_Transform.position.y - My_Transform.position.y;
         }
 
-        Complain_Horiz();
+        Compare_Horiz();
         
         // Spawns the next segment once within Far of it; it is rotated 90° per direction value,
         // e.g. direction 2 gives 180°.
@@ -72,7 +72,7 @@ public class Spawn_Enermy : MonoBehaviour {
             return;
 
         Run_Once = false;
-        Complain_Horiz();
+        Compare_Horiz();
 
         if (Is_Horiz == false)
             return;
@@ -149,7 +149,7 @@ public class Spawn_Enermy : MonoBehaviour {
         }
         
     }
-    void Complain_Horiz()
+    void Compare_Horiz()
     {
         if (Level_Manager.Level_Direction == 0)
         {

@@ -208,14 +208,14 @@ public class Spawn_Platform : MonoBehaviour {
         Platform_Transform = Platform.transform;
 
         Pos_x = 2f;
-        float G_S = Random.Range(-Pos_x, Pos_x);
+        float Offset_X = Random.Range(-Pos_x, Pos_x);
         // Rerolls offsets with a size between 1.6 and 1.65.
-        while(Mathf.Abs(G_S) > 1.6f && Mathf.Abs(G_S) < 1.65f)
+        while(Mathf.Abs(Offset_X) > 1.6f && Mathf.Abs(Offset_X) < 1.65f)
         {
-            G_S = Random.Range(-Pos_x, Pos_x);
+            Offset_X = Random.Range(-Pos_x, Pos_x);
         }
 
-        Platform_Transform.position = My_Transform.position + new Vector3(G_S, 0, 0);
+        Platform_Transform.position = My_Transform.position + new Vector3(Offset_X, 0, 0);
         Mark = Fortune;
     }
     void Spawn_Shelter()

@@ -121,20 +121,20 @@ public class UI_Manager : MonoBehaviour
     //==
     public void GemKoRe_Refresh()
     {
-        int Temp_Int = 0;
+        int Extra_Digits = 0;
 
-        float Temp_Float = Player_Status.Gem_Have;
+        float Gems = Player_Status.Gem_Have;
 
         GemKoRe.text = string.Empty;
 
         // Counts digits past the first to pad to four with zeros, e.g. 7 becomes 0007 and 100
         // becomes 0100.
-        for (; Temp_Float * 0.1f >= 1; Temp_Float *= 0.1f)
+        for (; Gems * 0.1f >= 1; Gems *= 0.1f)
         {
-            Temp_Int = Temp_Int + 1;
+            Extra_Digits = Extra_Digits + 1;
         }
 
-        for (int i = 0; i < 3 - Temp_Int; i++)
+        for (int i = 0; i < 3 - Extra_Digits; i++)
         {
             GemKoRe.text = GemKoRe.text + "0";
         }
@@ -155,27 +155,27 @@ public class UI_Manager : MonoBehaviour
 
     public void HintChange()
     {
-        int OriTemp = Level_Manager.Level;
+        int Cleared_Level = Level_Manager.Level;
 
-        int TempLevelDown = Level_Manager.Level_Progress_ARY - 1;
+        int Cleared_Stage = Level_Manager.Level_Progress_ARY - 1;
 
         // A progress of 1 means the stage just cleared was the last one, 3, of the previous level.
-        if (TempLevelDown == 0)
+        if (Cleared_Stage == 0)
         {
-            OriTemp = OriTemp - 1;
-            TempLevelDown = 3;
+            Cleared_Level = Cleared_Level - 1;
+            Cleared_Stage = 3;
         }
 
         // Level 5 shows a warning instead of the next stage.
         if (Level_Manager.Level == 5)
         {
-            Hint.text = OriTemp + "-" + TempLevelDown
+            Hint.text = Cleared_Level + "-" + Cleared_Stage
                         + " clear"
                         + '\n' + "be careful"
                         + '\n' + '\n' + '\n' + '\n';
         }
         else
-        Hint.text = OriTemp + "-" + TempLevelDown
+        Hint.text = Cleared_Level + "-" + Cleared_Stage
                         + " clear"
                         + '\n' + "next "
                         + Level_Manager.Level + "-" + Level_Manager.Level_Progress_ARY

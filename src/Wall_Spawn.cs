@@ -29,8 +29,8 @@ public class Wall_Spawn : MonoBehaviour
     {
         if (Player.transform.position.y < transform.position.y + 5f && !Run_Once)
         {
-            GameObject gameObject = Instantiate(Wall, Spawn_Wall.position, Quaternion.identity);
-            gameObject.name = "Wall";
+            GameObject New_Wall = Instantiate(Wall, Spawn_Wall.position, Quaternion.identity);
+            New_Wall.name = "Wall";
             Run_Once = true;
         }
 
