@@ -47,8 +47,7 @@ public class Boss_Blade : MonoBehaviour
 
                 Player_Control.ANIME.Play("Rote_Hurt");
 
-                // Likely starts the player's invincibility count, which prevents a hit every
-                // frame.
+                // Starts the player's invincibility count, which prevents a hit every frame.
                 Player_Muteki.Count_RunOnce = true;
 
                 CF.SendMessage("Camera_Shock");

@@ -29,6 +29,6 @@ public class Effect_PutBack : MonoBehaviour {
         // Restarts the sound only if it is not already playing, so repeated calls don't cut it
         // off.
         if (AS != null && !AS.isPlaying)
-        { AS.Play(); };
+        { AS.Play(); }
     }
 }

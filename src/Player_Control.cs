@@ -215,7 +215,7 @@ public class Player_Control : MonoBehaviour
             IS_LAND_Static = IS_LAND;
         else
         {
-            // Moves the counter far off screen during story mode; the next frame's line 180 puts
+            // Moves the counter far off screen during story mode; the next frame's Update puts
             // it back once MaKaSeTe is false.
             Combo_Text.position = new Vector3(898, 898, 898);
         }

@@ -86,7 +86,7 @@ public class Spawn_Platform : MonoBehaviour {
                     if (Level_Manager.Level_Direction == 0)
                     {
                         // After a shelter, the next segment is pushed 1.2 times further (1.3 when
-                        // going up), presumably to leave room for it.
+                        // going up), leaving room for it.
                         Pool.GetOne(Selected_SpawnPoint.position + Selected_SpawnPoint.localPosition * 1.2f, Quaternion.identity, Vector3.one);
                     }
                     else
