@@ -6,12 +6,12 @@ public class PhysicsTests
     [Fact]
     public void Landing_on_an_enemy_refills_the_charges_and_costs_no_HP()
     {
-        Job.Start();
-        Job.Player.transform.position = new Vector3(0, 2.5f, 0);
-        var enermy = Job.Enermy("Simple", new Vector3(0, 1, 0));
+        Play.Start();
+        Play.Player.transform.position = new Vector3(0, 2.5f, 0);
+        var enermy = Play.Enermy("Simple", new Vector3(0, 1, 0));
         Player_Control.Bullet_Count = 0;
-        Job.Until(() => Player_Control.Bullet_Count == 4);
+        Play.Until(() => Player_Control.Bullet_Count == 4);
         Assert.Equal((4, 4), (Player_Control.Bullet_Count, Player_Status.Player_HP));
-        Assert.True(Job.At.y > enermy.transform.position.y + 0.5f); // refilled on top of it, not on the ground below
+        Assert.True(Play.At.y > enermy.transform.position.y + 0.5f); // refilled on top of it, not on the ground below
     }
 }

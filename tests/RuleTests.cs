@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The four mended slips, each seen in the running game.</summary>
-public class SlipTests
+/// <summary>Rules under the pools, the restart and the gems, each seen in the running game.</summary>
+public class RuleTests
 {
     static ObjectPool Pool(string name) => GameObject.Find("SwimmingPool_" + name).GetComponent<ObjectPool>();
 

@@ -3,9 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 6, the level: jobs 12 (endless level), 13 (turns, with job 7's chase platform hit)
-/// and 19 (level props), each through scene 0.</summary>
-public class LevelJobTests
+/// <summary>The level: the endless shaft, the turns (with the chase platform's hit) and the level
+/// props, each through scene 0.</summary>
+public class LevelTests
 {
     /// <summary>Moves the player, held out of physics, by (dx, dy) a frame for that many frames.</summary>
     internal static void Move(GameObject player, float dx, float dy, int frames)
@@ -60,7 +60,7 @@ public class LevelJobTests
         var chase = GameObject.Find("Chase_Platform(Clone)").transform;
         Assert.Equal(player.transform.position.x - 12, chase.position.x, 3);
 
-        // job 7: backing into the chase platform costs 1 HP, knocks the player on and plays Rote_Hurt
+        // backing into the chase platform costs 1 HP, knocks the player on and plays Rote_Hurt
         Player_Control.RIGID.simulated = true;
         player.transform.position = chase.position + new Vector3(0.7f, 0);
         Game.Run(3);

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>What the job tests share: scene 0 started with the level's enemies put away, pools, frames.</summary>
-static class Job
+/// <summary>What the tests share: scene 0 started with the level's enemies put away, pools, frames.</summary>
+static class Play
 {
     public static GameObject Player => GameObject.Find("Player");
     public static Player_Control Control => Player.GetComponent<Player_Control>();
@@ -55,100 +55,100 @@ static class Job
     }
 }
 
-public class PlayerJobTests
+public class PlayerTests
 {
     [Fact]
-    public void Job1_Start_the_title_holds_the_player_until_Jump_then_the_camera_follows()
+    public void Start_the_title_holds_the_player_until_Jump_then_the_camera_follows()
     {
         Game.Load(Scene0.Build);
         var camera = GameObject.Find("Main_Camera");
         Game.Press("Right", 20);
-        Assert.Equal(Vector3.zero, Job.At); // no physics, no move
+        Assert.Equal(Vector3.zero, Play.At); // no physics, no move
         Assert.False(camera.GetComponent<Camera_Follow>().enabled);
         Game.Press("Jump", 1);
-        Assert.Equal("Play", Job.State("Canvas"));
+        Assert.Equal("Play", Play.State("Canvas"));
         Game.Run(40);
         Game.Press("Right", 10);
-        Assert.True(Job.At.x > 0.5f);
+        Assert.True(Play.At.x > 0.5f);
         Assert.Equal(-10f, camera.transform.position.z, 1);
     }
 
     [Fact]
-    public void Job2_Move_speeds_up_to_the_cap_slows_when_let_go_faces_its_way()
+    public void Move_speeds_up_to_the_cap_slows_when_let_go_faces_its_way()
     {
-        Job.Start();
+        Play.Start();
         Game.Press("Right", 2);
-        Assert.Equal(3f, Job.V.x, 3); // 30% of Speed_Max_X a frame
+        Assert.Equal(3f, Play.V.x, 3); // 30% of Speed_Max_X a frame
         Game.Press("Right", 6);
-        Assert.Equal((5f, 1f), (Job.V.x, Job.Player.transform.localScale.x));
+        Assert.Equal((5f, 1f), (Play.V.x, Play.Player.transform.localScale.x));
         Game.Run(10);
-        Assert.InRange(Job.V.x, 0f, 0.2f);
+        Assert.InRange(Play.V.x, 0f, 0.2f);
         Game.Press("Left", 3);
-        Assert.True(Job.V.x < -2);
-        Assert.Equal(-1f, Job.Player.transform.localScale.x);
+        Assert.True(Play.V.x < -2);
+        Assert.Equal(-1f, Play.Player.transform.localScale.x);
     }
 
     [Fact]
-    public void Job3_Jump_higher_while_held_fall_speed_capped_landing_on_the_ground_checkers()
+    public void Jump_higher_while_held_fall_speed_capped_landing_on_the_ground_checkers()
     {
-        Job.Start();
+        Play.Start();
         float Peak(int held)
         {
-            float top = Job.At.y;
+            float top = Play.At.y;
             Game.Press("Jump", held);
             Game.Run(1);
-            Assert.False(Job.Control.IS_LAND);
-            for (int i = 0; i < 60; i++) { Game.Run(1); top = System.Math.Max(top, Job.At.y); }
-            Assert.True(Job.Control.IS_LAND);
+            Assert.False(Play.Control.IS_LAND);
+            for (int i = 0; i < 60; i++) { Game.Run(1); top = System.Math.Max(top, Play.At.y); }
+            Assert.True(Play.Control.IS_LAND);
             return top;
         }
         float tap = Peak(1);
         Assert.InRange(tap, 1f, 2f);
         Assert.True(Peak(10) > 2 * tap);
-        Job.Player.transform.position = new Vector3(0, 12, 0); // a long fall
+        Play.Player.transform.position = new Vector3(0, 12, 0); // a long fall
         float fastest = 0;
-        for (int i = 0; i < 100; i++) { Game.Run(1); fastest = System.Math.Min(fastest, Job.V.y); }
-        Assert.Equal((-10f, -0.05f, true), (fastest, (float)System.Math.Round(Job.At.y, 2), Job.Control.IS_LAND)); // landed on Start_Ground
+        for (int i = 0; i < 100; i++) { Game.Run(1); fastest = System.Math.Min(fastest, Play.V.y); }
+        Assert.Equal((-10f, -0.05f, true), (fastest, (float)System.Math.Round(Play.At.y, 2), Play.Control.IS_LAND)); // landed on Start_Ground
     }
 
     [Fact]
-    public void Job4_Spin_attack_uses_a_charge_attacks_until_the_state_ends_landing_refills()
+    public void Spin_attack_uses_a_charge_attacks_until_the_state_ends_landing_refills()
     {
-        Job.Start();
-        Job.Spin();
-        Assert.Equal("Rotating", Job.State(Job.Player));
+        Play.Start();
+        Play.Spin();
+        Assert.Equal("Rotating", Play.State(Play.Player));
         Assert.True(Player_Control.Attacking && Player_Muteki.Attack_ING && GameObject.Find("Rotating_Hitbox"));
-        Assert.Equal("3", Job.Text("AttackTime_Text"));
+        Assert.Equal("3", Play.Text("AttackTime_Text"));
         Assert.Equal(0.75f, GameObject.Find("AttackTime_Image").GetComponent<Image>().fillAmount);
         Game.Run(20);
         Assert.False(Player_Control.Attacking || Player_Muteki.Attack_ING || GameObject.Find("Rotating_Hitbox"));
         Game.Run(60);
-        Assert.Equal(("4", true), (Job.Text("AttackTime_Text"), Job.Control.IS_LAND));
+        Assert.Equal(("4", true), (Play.Text("AttackTime_Text"), Play.Control.IS_LAND));
     }
 
     [Fact]
-    public void Job5_Hit_and_kill_slash_damage_freeze_bounce_refill_then_explosions_corpse_gems_combo()
+    public void Hit_and_kill_slash_damage_freeze_bounce_refill_then_explosions_corpse_gems_combo()
     {
-        Job.Start();
-        Job.Spin();
-        var enermy = Job.Enermy("Simple", Job.At + new Vector3(0.9f, 0, 0));
+        Play.Start();
+        Play.Spin();
+        var enermy = Play.Enermy("Simple", Play.At + new Vector3(0.9f, 0, 0));
         var simple = enermy.GetComponent<Enermy_Simple>();
         (simple.HP, simple.Drop_Gem) = (2, 13); // 13: one big gem, one small, the odd one lost
-        Job.Until(() => simple.HP < 2, 10);
+        Play.Until(() => simple.HP < 2, 10);
         Assert.Equal(1f, simple.HP);
-        Assert.Equal(1, Job.Active("EffectSlash(Clone)"));
-        Assert.True(Job.Control.Count && Job.Player.GetComponent<Animator>().speed == 0); // hit freeze
-        Assert.Equal("4", Job.Text("AttackTime_Text"));
+        Assert.Equal(1, Play.Active("EffectSlash(Clone)"));
+        Assert.True(Play.Control.Count && Play.Player.GetComponent<Animator>().speed == 0); // hit freeze
+        Assert.Equal("4", Play.Text("AttackTime_Text"));
         Game.Run(6);
-        Assert.False(Job.Control.Count);
-        Assert.True(Job.V.y > 5); // the bounce
-        enermy.transform.position = Job.At + new Vector3(0.9f, 0, 0);
-        var before = Job.Actives();
+        Assert.False(Play.Control.Count);
+        Assert.True(Play.V.y > 5); // the bounce
+        enermy.transform.position = Play.At + new Vector3(0.9f, 0, 0);
+        var before = Play.Actives();
         Game.Press("Jump", 1);
-        Job.Until(() => !enermy.activeSelf); // back in its pool
+        Play.Until(() => !enermy.activeSelf); // back in its pool
         Assert.Equal(1f, Player_ComboSystem.Combo_Count);
         Game.Run(1);
-        var made = Job.Since(before).Where(g => g.name != "PlayerShadow(Clone)").ToList();
+        var made = Play.Since(before).Where(g => g.name != "PlayerShadow(Clone)").ToList();
         Assert.Equal("BlueExplo1 BlueExplo2 Cropse EffectSlash Gem Gem", string.Join(" ", made.Select(g => g.name.Replace("(Clone)", "")).OrderBy(n => n)));
         Assert.Equal("Corpse_12", made.Single(g => g.name == "Cropse(Clone)").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(new[] { 1f, 2f }, made.Where(g => g.name == "Gem(Clone)").Select(g => System.Math.Abs(g.transform.localScale.x)).OrderBy(x => x));
@@ -157,35 +157,35 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void Job7_Take_damage_from_a_side_or_a_ball_1_HP_knockback_no_control_then_flashing()
+    public void Take_damage_from_a_side_or_a_ball_1_HP_knockback_no_control_then_flashing()
     {
-        Job.Start();
-        var enermy = Job.Enermy("Simple", Job.At + new Vector3(0.8f, 0, 0));
-        Job.Until(() => Player_Status.Player_HP < 4);
+        Play.Start();
+        var enermy = Play.Enermy("Simple", Play.At + new Vector3(0.8f, 0, 0));
+        Play.Until(() => Player_Status.Player_HP < 4);
         enermy.SetActive(false);
-        Assert.Equal(("3/4", "HurtLight"), (Job.Text("HP_Text"), Job.State("ScreenLight")));
-        Assert.True(Job.V.x < -5 && !Player_Control.ABLE); // knocked away from the enermy
+        Assert.Equal(("3/4", "HurtLight"), (Play.Text("HP_Text"), Play.State("ScreenLight")));
+        Assert.True(Play.V.x < -5 && !Player_Control.ABLE); // knocked away from the enermy
         Game.Run(1);
-        Assert.Equal(("Hurt", "Hurt"), (Job.State(Job.Player), Job.Player.GetComponent<Player_Sound>().AS.clip.name));
+        Assert.Equal(("Hurt", "Hurt"), (Play.State(Play.Player), Play.Player.GetComponent<Player_Sound>().AS.clip.name));
         Game.Press("Right", 10);
-        Assert.True(Job.V.x <= 0); // no control while hurt
+        Assert.True(Play.V.x <= 0); // no control while hurt
         Game.Run(15);
         Assert.True(Player_Control.ABLE && Player_Muteki.Muteki_ING);
-        Job.Player.transform.position = Vector3.zero; // back on Start_Ground
-        var sprite = Job.Player.GetComponent<SpriteRenderer>();
+        Play.Player.transform.position = Vector3.zero; // back on Start_Ground
+        var sprite = Play.Player.GetComponent<SpriteRenderer>();
         bool flashed = false;
-        Job.Until(() => (flashed |= !sprite.enabled) && !Player_Muteki.Muteki_ING, 150);
+        Play.Until(() => (flashed |= !sprite.enabled) && !Player_Muteki.Muteki_ING, 150);
         Assert.True(flashed && sprite.enabled && !Player_Muteki.Muteki_ING);
-        Job.Ball();
+        Play.Ball();
         Game.Run(2);
-        Assert.Equal("2/4", Job.Text("HP_Text"));
+        Assert.Equal("2/4", Play.Text("HP_Text"));
     }
 
     [Fact]
-    public void Job8_Gems_bounce_fly_to_the_player_after_the_delay_count_by_combo_tier()
+    public void Gems_bounce_fly_to_the_player_after_the_delay_count_by_combo_tier()
     {
-        Job.Start();
-        var gem = Job.Take("Gem", Job.At);
+        Play.Start();
+        var gem = Play.Take("Gem", Play.At);
         var body = gem.GetComponent<Rigidbody2D>();
         Game.Run(1);
         body.velocity = new Vector2(body.velocity.x, -2); // straight onto Start_Ground
@@ -194,24 +194,24 @@ public class PlayerJobTests
         Assert.True(bounced);
         Assert.Equal(0, Player_Status.Gem_Have); // close, but too early
         Player_Control.RIGID.simulated = false; // held where the test puts it
-        Job.Player.transform.position = gem.transform.position + new Vector3(gem.transform.position.x > 0 ? -1.5f : 1.5f, 0, 0);
-        Job.Until(() => (flew |= body.velocity.magnitude > 9.9f) && !gem.activeSelf, 20);
-        Assert.Equal("0002", Job.Text("GemKoRe"));
+        Play.Player.transform.position = gem.transform.position + new Vector3(gem.transform.position.x > 0 ? -1.5f : 1.5f, 0, 0);
+        Play.Until(() => (flew |= body.velocity.magnitude > 9.9f) && !gem.activeSelf, 20);
+        Assert.Equal("0002", Play.Text("GemKoRe"));
         Player_ComboSystem.Combo_Count = 5;
-        gem = Job.Take("Gem", Job.At, new Vector3(2, 2, 2));
+        gem = Play.Take("Gem", Play.At, new Vector3(2, 2, 2));
         Game.Run(26);
-        Job.Player.transform.position = gem.transform.position;
+        Play.Player.transform.position = gem.transform.position;
         Game.Run(1);
-        Assert.Equal(("0017", 17), (Job.Text("GemKoRe"), Player_Status.Score)); // 15 for a big gem at combo 4 to 7
+        Assert.Equal(("0017", 17), (Play.Text("GemKoRe"), Player_Status.Score)); // 15 for a big gem at combo 4 to 7
     }
 
     [Fact]
-    public void Job9_Combo_kills_fill_it_landing_drains_it_tier_over_the_player_shadows_trail()
+    public void Combo_kills_fill_it_landing_drains_it_tier_over_the_player_shadows_trail()
     {
-        Job.Start();
+        Play.Start();
         void Kill(int n)
         {
-            var kills = Enumerable.Range(0, n).Select(i => Job.Enermy("Simple", new Vector3(-3, 5 + i, 0))).ToList();
+            var kills = Enumerable.Range(0, n).Select(i => Play.Enermy("Simple", new Vector3(-3, 5 + i, 0))).ToList();
             Game.Run(1);
             foreach (var e in kills) e.SendMessage("Make_Damage", 1);
             Game.Run(1);
@@ -221,14 +221,14 @@ public class PlayerJobTests
         Kill(4);
         Assert.Equal((4f, "1.5x"), (Player_ComboSystem.Combo_Count, text.text)); // no drain in the air
         Assert.Equal(0.5f, GameObject.Find("Combo_Image").GetComponent<Image>().fillAmount);
-        Assert.Equal(Job.At + new Vector3(0.1f, 0.9f, 0), text.transform.position);
+        Assert.Equal(Play.At + new Vector3(0.1f, 0.9f, 0), text.transform.position);
         Kill(5);
         Assert.Equal("2.0x", text.text);
         Game.Run(10);
         var shadows = Engine.SceneObjects.Where(g => g.name == "PlayerShadow(Clone)" && g.activeSelf).Select(g => g.GetComponent<SpriteRenderer>().color.a).ToList();
         Assert.True(shadows.Count >= 2 && shadows.Min() < 0.6f); // fading slowly at a high combo
         Game.Run(80);
-        Assert.True(Job.Control.IS_LAND && Player_ComboSystem.Combo_Count is > 6 and < 7.9f && text.text == "1.5x");
+        Assert.True(Play.Control.IS_LAND && Player_ComboSystem.Combo_Count is > 6 and < 7.9f && text.text == "1.5x");
         Player_Control.MaKaSeTe = true; // a story zone
         float held = Player_ComboSystem.Combo_Count;
         Game.Run(10);
@@ -236,70 +236,70 @@ public class PlayerJobTests
     }
 
     [Fact]
-    public void Job10_HP_bonus_healing_past_max_fills_the_bar_the_fourth_time_raises_max_HP()
+    public void HP_bonus_healing_past_max_fills_the_bar_the_fourth_time_raises_max_HP()
     {
-        Job.Start();
+        Play.Start();
         var bar = GameObject.Find("HPBonus_Image").GetComponent<Image>();
         Assert.Equal(0f, bar.fillAmount); // no bonus yet
         for (int i = 1; i <= 3; i++)
         {
-            Job.Player.SendMessage("HP_Change", 1);
-            Assert.Equal((0.25f * i, "4/4"), (bar.fillAmount, Job.Text("HP_Text")));
+            Play.Player.SendMessage("HP_Change", 1);
+            Assert.Equal((0.25f * i, "4/4"), (bar.fillAmount, Play.Text("HP_Text")));
         }
-        Job.Player.SendMessage("HP_Change", 1);
-        Assert.Equal((0f, "5/5", "UILight_HP"), (bar.fillAmount, Job.Text("HP_Text"), Job.State("HP_Light")));
+        Play.Player.SendMessage("HP_Change", 1);
+        Assert.Equal((0f, "5/5", "UILight_HP"), (bar.fillAmount, Play.Text("HP_Text"), Play.State("HP_Light")));
     }
 
     [Fact]
-    public void Job11_Death_at_0_HP_the_end_light_plays_and_scene_0_loads_again_reset()
+    public void Death_at_0_HP_the_end_light_plays_and_scene_0_loads_again_reset()
     {
-        var player = Job.Start();
+        var player = Play.Start();
         (Player_Status.Player_HP, Player_Status.Gem_Have, Player_ComboSystem.Combo_Count) = (1, 50, 5);
-        Job.Ball();
+        Play.Ball();
         Game.Run(2);
-        Assert.Equal(("0/4", "Light_End"), (Job.Text("HP_Text"), Job.State("ScreenLight")));
+        Assert.Equal(("0/4", "Light_End"), (Play.Text("HP_Text"), Play.State("ScreenLight")));
         Game.Run(45);
         Assert.True(player);
         Game.Run(10);
         Assert.False(player); // the old scene is gone, a new one built
         Game.Run(1);
-        Assert.Equal(Vector3.zero, Job.At);
+        Assert.Equal(Vector3.zero, Play.At);
         Assert.False(Player_Control.RIGID.simulated); // the title again
-        Assert.Equal(("4/4", "0000", 0f), (Job.Text("HP_Text"), Job.Text("GemKoRe"), Player_ComboSystem.Combo_Count));
+        Assert.Equal(("4/4", "0000", 0f), (Play.Text("HP_Text"), Play.Text("GemKoRe"), Player_ComboSystem.Combo_Count));
     }
 
     [Fact]
-    public void Job14_Camera_follows_the_player_within_its_limits_and_shakes_on_a_hit()
+    public void Camera_follows_the_player_within_its_limits_and_shakes_on_a_hit()
     {
-        Job.Start();
+        Play.Start();
         var camera = GameObject.Find("Main_Camera").transform;
-        void Sees(float x, float y) => Assert.True((camera.position - new Vector3(x, y, -10)).magnitude < 0.05f, camera.position + " " + Job.At);
+        void Sees(float x, float y) => Assert.True((camera.position - new Vector3(x, y, -10)).magnitude < 0.05f, camera.position + " " + Play.At);
         Game.Press("Right", 80); // off the start ground, down the shaft against its right wall
-        Assert.True(Job.At.x > 2.8f && Job.At.y < -10);
-        Assert.True(Mathf.Abs(camera.position.x) < 0.05f && Mathf.Abs(camera.position.y - Job.At.y) < 2); // x on Limit_CameraX, y with the player
-        Job.Until(() => Job.Control.IS_LAND, 200);
+        Assert.True(Play.At.x > 2.8f && Play.At.y < -10);
+        Assert.True(Mathf.Abs(camera.position.x) < 0.05f && Mathf.Abs(camera.position.y - Play.At.y) < 2); // x on Limit_CameraX, y with the player
+        Play.Until(() => Play.Control.IS_LAND, 200);
         Game.Run(60);
-        Sees(0, Job.At.y - 1.5f);
+        Sees(0, Play.At.y - 1.5f);
         var still = camera.position;
-        Job.Ball();
-        Job.Until(() => Player_Status.Player_HP < 4);
+        Play.Ball();
+        Play.Until(() => Player_Status.Player_HP < 4);
         Assert.Equal(0.3f, (camera.position - still).magnitude, 2); // Shock_Times
 
-        LevelJobTests.ToTheFirstTurn();
+        LevelTests.ToTheFirstTurn();
         camera = GameObject.Find("Main_Camera").transform;
         Player_Control.RIGID.simulated = true;
         Game.Press("Right", 100); // along the corridor's floor
         Game.Run(60);
-        Assert.True(Job.Control.IS_LAND && Job.At.x > 9);
-        Sees(Job.At.x + 1.3f, Camera_Follow.Limit_CameraY - 0.8f); // x 1.3 ahead, y within 0.8 of Limit_CameraY
+        Assert.True(Play.Control.IS_LAND && Play.At.x > 9);
+        Sees(Play.At.x + 1.3f, Camera_Follow.Limit_CameraY - 0.8f); // x 1.3 ahead, y within 0.8 of Limit_CameraY
     }
 
     [Fact]
-    public void Job20_the_cloak_follows_sounds_play_on_animation_events_contact_normals_print()
+    public void The_cloak_follows_sounds_play_on_animation_events_contact_normals_print()
     {
-        Job.Start();
+        Play.Start();
         var cloak = GameObject.Find("Cloak").transform;
-        var sound = Job.Player.GetComponent<Player_Sound>().AS;
+        var sound = Play.Player.GetComponent<Player_Sound>().AS;
         Game.Press("Right", 10);
         Assert.Equal(GameObject.Find("Cloak_Point").transform.position, cloak.position);
         Assert.False(sound.isPlaying);
@@ -312,7 +312,7 @@ public class PlayerJobTests
         Assert.Equal(("Slash", true), (sound.clip.name, sound.isPlaying));
         Assert.Equal(GameObject.Find("Cloak_Point").transform.position, cloak.position);
         int printed = Game.Log.ToString().Split("(0.0, 1.0)").Length;
-        Job.Until(() => Job.Control.IS_LAND, 100);
+        Play.Until(() => Play.Control.IS_LAND, 100);
         Assert.Equal(printed + 1, Game.Log.ToString().Split("(0.0, 1.0)").Length); // the landing's normal
     }
 }

@@ -2,11 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static LevelJobTests;
+using static LevelTests;
 
-/// <summary>Issue 8, the boss (job 18, with job 7's blade hit and job 20's boss sounds), through
-/// scene 0 at level 5's turn.</summary>
-public class BossJobTests
+/// <summary>The boss, with its blade's hit and its sounds, through scene 0 at level 5's turn.</summary>
+public class BossTests
 {
     [Fact]
     public void The_boss_wakes_fires_slashes_breaks_and_ends_the_game()
@@ -39,7 +38,7 @@ public class BossJobTests
         Assert.Equal(3, Engine.SceneObjects.Count(g => g.name == "DmgBall(Clone)" && g.activeSelf));
         Assert.Equal(10, Engine.SceneObjects.Count(g => g.name == "DmgBall(Clone)")); // all from the pool
 
-        // the player within 3 below: at 8 s it slashes; job 7: the blade costs 1 HP, knocks up, plays Rote_Hurt
+        // the player within 3 below: at 8 s it slashes; the blade costs 1 HP, knocks up, plays Rote_Hurt
         for (int i = 0; i < 100 && !In(boss, "Slash"); i++) Move(player, 0, boss.transform.position.y - 2.5f - player.transform.position.y, 1);
         Assert.True(In(boss, "Slash") && act.ActionRe_Time < 0.1f);
         Player_Control.RIGID.simulated = true;

@@ -1,9 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 15-17 through scene 0: shelters from a platform segment's prefab, placed clear of the
-/// shaft, the player moved to one's entrance door.</summary>
-public class ShelterJobTests
+/// <summary>The shelter's doors, shop and fire through scene 0: shelters from a platform segment's
+/// prefab, placed clear of the shaft, the player moved to one's entrance door.</summary>
+public class ShelterTests
 {
     GameObject player, shelter, other;
 
